@@ -9,7 +9,6 @@ using System.Text;
 
 using NsCAPDAL;
 using Ajax;
-using DataBaseLayer;
 using System.Web.UI.HtmlControls;
 
 public partial class Examinations_DForm : System.Web.UI.Page
@@ -174,10 +173,9 @@ public partial class Examinations_DForm : System.Web.UI.Page
                 {
                     // Roll numbers are written into the markup without HTML encoding.
                     sb.Append("<tr><td>" + drows[i]["RollNo"].ToString() + "</td></tr>");
-                    // Set 1 stores the last zero-based index, not the count. isMaxrow records that
-                    // at least one set-1 row exists, so the later sets know maxrow holds a real
-                    // value.
-                    maxrow = i;
+                    // Set 1 stores its row count. isMaxrow records that at least one set-1 row
+                    // exists, so the later sets know maxrow holds a real value.
+                    maxrow = i + 1;
                     isMaxrow = true;
                 }
                 sb.Append("</table>");
@@ -189,9 +187,8 @@ public partial class Examinations_DForm : System.Web.UI.Page
                 for (Int32 i = 0; i < drows.Length; i++)
                 {
                     sb.Append("<tr><td>" + drows[i]["RollNo"].ToString() + "</td></tr>");
-                    // From set 2 onward, maxrow becomes the last index plus one whenever this
-                    // column reaches it. Set 1 stores only the last index, so with sets of 5 and 3
-                    // rows maxrow ends at 4, and with sets of 3 and 5 rows it ends at 5.
+                    // From set 2 onward, maxrow becomes this column's row count whenever the
+                    // column is longer, so it ends as the longest column's length.
                     if (!isMaxrow || maxrow <= i)
                     {
                         maxrow = i + 1; isMaxrow = true;
@@ -228,8 +225,8 @@ public partial class Examinations_DForm : System.Web.UI.Page
                 sb.Append("</table>");
                 // Integer division sets the spacer height: a longest column of 3 gives (6 / 3) *
                 // 200 = 400px, 4 gives 1 * 200 = 200px, and 7 or more gives 0px. Longer lists
-                // therefore get less blank space below them.
-                maxrow = (6 / maxrow) * 200;
+                // therefore get less blank space below them; no row in sets 1-4 counts as one.
+                maxrow = (6 / Math.Max(maxrow, 1)) * 200;
                 sb.Append("</td>");
                 sb.Append("<td  align='left' ></td>");
                 sb.Append("</tr>");

@@ -1,0 +1,138 @@
+using System;
+using System.Configuration;
+using System.Data;
+using System.Data.Common;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Npgsql;
+using NpgsqlTypes;
+
+namespace NsCAPDAL
+{
+    /// <summary>
+    /// Data access of the examinations pages (PostgreSQL through Npgsql). Readers return null on a database
+    /// error; save methods return "" on success and the error text otherwise.
+    /// </summary>
+    public class CAPAdminDAL
+    {
+        static string ConnectionString
+        {
+            get { return ConfigurationManager.ConnectionStrings["CAP"].ConnectionString; }
+        }
+
+        /// <summary>Adds the values as parameters @p0, @p1, ... (a null goes as a text NULL).</summary>
+        static NpgsqlCommand Command(string sql, NpgsqlConnection conn, object[] values)
+        {
+            NpgsqlCommand cmd = new NpgsqlCommand(sql, conn);
+            for (int i = 0; i < values.Length; i++)
+            {
+                if (values[i] == null)
+                    cmd.Parameters.Add(new NpgsqlParameter("p" + i, NpgsqlDbType.Text) { Value = DBNull.Value });
+                else
+                    cmd.Parameters.AddWithValue("p" + i, values[i] is char ? values[i].ToString() : values[i]);
+            }
+            return cmd;
+        }
+
+        /// <summary>Runs one or more selects; one table per select, or null on a database error.</summary>
+        static DataSet Query(string sql, params object[] values)
+        {
+            try
+            {
+                using (NpgsqlConnection conn = new NpgsqlConnection(ConnectionString))
+                {
+                    DataSet ds = new DataSet();
+                    new NpgsqlDataAdapter(Command(sql, conn, values)).Fill(ds);
+                    return ds;
+                }
+            }
+            catch (DbException)
+            {
+                return null;
+            }
+        }
+
+        static DataTable QueryTable(string sql, params object[] values)
+        {
+            DataSet ds = Query(sql, values);
+            return ds == null ? null : ds.Tables[0];
+        }
+
+        /// <summary>Runs the work in one transaction: "" when it commits, else the error text.</summary>
+        static string Save(Action<NpgsqlConnection, Func<string, object[], int>> work)
+        {
+            try
+            {
+                using (NpgsqlConnection conn = new NpgsqlConnection(ConnectionString))
+                {
+                    conn.Open();
+                    using (NpgsqlTransaction tran = conn.BeginTransaction())
+                    {
+                        work(conn, (sql, values) =>
+                        {
+                            NpgsqlCommand cmd = Command(sql, conn, values);
+                            cmd.Transaction = tran;
+                            return cmd.ExecuteNonQuery();
+                        });
+                        tran.Commit();
+                    }
+                }
+                return "";
+            }
+            catch (Exception ex)
+            {
+                return ex.Message;
+            }
+        }
+
+        public DataTable GetSubjects(int courseId, int branchId, int semesterId, string regulation = null)
+        {
+            return QueryTable(@"select subjectid, subjectcode, subjectname, regulation, shortform, subjecttype, islookup, credits,
+                    totalintmaxmarks, totalintpassmarks, extmaxmarks, extpassmarks, totalmaxmarks, totalpassmarks
+                from tblsubjects
+                where courseid = @p0 and branchid = @p1 and semesterid = @p2 and (@p3 is null or regulation = @p3)
+                order by subjectcode",
+                courseId, branchId, semesterId, regulation == "" || regulation == "0" ? null : regulation);
+        }
+
+        /// <summary>The seating rows of the latest session that seats the subject; examDate is its date and start time.</summary>
+        public DataTable GetSeatingPlanBySubjectId(int subjectId, out DateTime examDate)
+        {
+            DataTable dt = QueryTable(@"select sp.setno, st.rollno, sp.isattend, es.examdate + es.fromtime as examdate
+                from tblseatingplandetails sp
+                join tblstudents st on st.studentid = sp.studentid
+                join tblexamschedule es on es.serialno = sp.serialno
+                where sp.subjectid = @p0 and sp.serialno = (select s.serialno from tblseatingplandetails s
+                    join tblexamschedule e on e.serialno = s.serialno where s.subjectid = @p0
+                    order by e.examdate desc, e.fromtime desc limit 1)
+                order by sp.setno, st.rollno", subjectId);
+            examDate = dt != null && dt.Rows.Count > 0 ? Convert.ToDateTime(dt.Rows[0]["examdate"]) : DateTime.MinValue;
+            return dt;
+        }
+
+        public DataTableCollection GetCourses(bool all)
+        {
+            DataSet ds = Query("select courseid, coursename from tblcourses order by coursename");
+            return ds == null ? null : ds.Tables;
+        }
+
+        public DataTable GetRegulations(int courseid)
+        {
+            return QueryTable("select regulation, examsystem, regulationtypecode from tblregulations where courseid = @p0 order by regulation", courseid);
+        }
+
+        /// <summary>Table 0: the course's branches; Table 1: its semesters with the batch now in each.</summary>
+        public DataSet GetBranchesAndSemestersByCourseId(int courseId)
+        {
+            return Query(@"select branchid, branchname, branchcode from tblbranches where courseid = @p0 order by branchname;
+                select semesterid, semestername, batch from tblsemesters where courseid = @p0 order by semesterid", courseId);
+        }
+
+        /// <summary>The sections of a course and branch: the distinct sections of its students (0 = none).</summary>
+        public DataTable GetSections(int courseId, int branchId)
+        {
+            return QueryTable("select distinct sectionid from tblstudents where courseid = @p0 and branchid = @p1 and sectionid > 0 order by sectionid",
+                courseId, branchId);
+        }
+    }
+}

@@ -1,0 +1,51 @@
+-- Sample data of the examinations site, loaded after schema.sql into a fresh database.
+
+insert into tblcourses values (1, 'B.Tech'), (2, 'MBA');
+insert into tblbranches values
+  (1, 1, 'Computer Science', 'CS'),
+  (2, 1, 'Electronics', 'EC'),
+  (3, 2, '', null);
+insert into tblregulations values
+  (1, '09', 'M', null), (1, '13', 'M', null), (1, '15', 'G', 'CBCS2015'), (2, '13', 'M', null);
+insert into tblbatches values (1, 2009, '09'), (1, 2014, '13'), (1, 2015, '13'), (1, 2016, '15'), (2, 2015, '13');
+insert into tblsemesters values
+  (1, 1, 'Semester 1', 2016), (1, 2, 'Semester 2', null), (1, 3, 'Semester 3', 2015), (1, 4, 'Semester 4', null),
+  (1, 5, 'Semester 5', 2014), (2, 1, 'Semester 1', 2015);
+
+-- subjects: id, course, branch, semester, regulation, code, name, short form, type, lookup, credits,
+--           int max, int pass, ext max, ext pass, total max, total pass
+insert into tblsubjects values
+  (101, 1, 1, 3, '13', 'CS301', 'Data Structures', 'DS', 'T', 'N', 4, 25, 10, 75, 30, 100, 40),
+  (102, 1, 1, 3, '13', 'CS302', 'Digital Logic', 'DL', 'T', 'N', 4, 25, 10, 75, 30, 100, 40),
+  (103, 1, 1, 3, '13', 'CS303', 'Discrete Mathematics', 'DM', 'T', 'N', 3, 25, 10, 75, 30, 100, 40),
+  (104, 1, 1, 3, '09', 'CS3A1', 'Data Structures (R09)', 'DS9', 'T', 'N', 4, 25, 10, 75, 30, 100, 40),
+  (201, 1, 2, 3, '13', 'EC301', 'Signals and Systems', 'SS', 'T', 'N', 4, 25, 10, 75, 30, 100, 40);
+
+-- students: id, roll no, name, course, branch, batch, section, mobile, caste
+insert into tblstudents values
+  (1, '15A01', 'Anil Kumar', 1, 1, 2015, 1, '9000000001', 'OC'),
+  (2, '15A02', 'Bhavana Rao', 1, 1, 2015, 1, '9000000002', 'BC'),
+  (3, '15A03', 'Chaitanya Reddy', 1, 1, 2015, 1, '9000000003', 'OC'),
+  (4, '15A04', 'Divya Sree', 1, 1, 2015, 2, '9000000004', 'SC'),
+  (5, '15A05', 'Eswar Prasad', 1, 1, 2015, 2, '9000000005', 'BC'),
+  (6, '15A06', 'Farhana Begum', 1, 1, 2015, 2, '9000000006', 'OC'),
+  (7, '15A07', 'Gopi Krishna', 1, 1, 2015, 2, '9000000007', 'BC'),
+  (8, '15B01', 'Harika Devi', 1, 2, 2015, 1, '9000000008', 'OC');
+
+-- exam sessions and the seating plan: Data Structures in sets 1-4 (present, absent, not marked),
+-- Digital Logic in set 1 with one student, Discrete Mathematics not seated
+insert into tblclassrooms values ('R101', 'T'), ('R102', 'T'), ('LAB1', 'L');
+insert into tblexams values (1, 1, 3, 'R', 'B.Tech Semester 3 Regular Examinations');
+insert into tblexamschedule values (1, 1, '2016-11-21', '10:00', '13:00'), (2, 1, '2016-11-23', '10:00', '13:00');
+insert into tblexamschedulesubjects values (1, 101), (2, 102);
+insert into tblseatingplandetails values
+  (1, 1, 'R101', 1, 101, 1, 1, 5001, 0),
+  (1, 2, 'R101', 2, 101, 1, 0, null, null),
+  (1, 3, 'R101', 3, 101, 2, 1, 5003, 1),
+  (1, 4, 'R101', 4, 101, 2, null, null, null),
+  (1, 5, 'R101', 5, 101, 3, 1, 5005, 0),
+  (1, 6, 'R101', 6, 101, 4, 0, null, null),
+  (1, 7, 'R101', 7, 101, 4, 1, 5007, 2),
+  (2, 1, 'R102', 3, 102, 1, 1, 6001, 0);
+alter sequence tblexams_examid_seq restart with 2;
+alter sequence tblexamschedule_serialno_seq restart with 3;
