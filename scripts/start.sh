@@ -17,11 +17,11 @@ if ! command -v fastcgi-mono-server4 >/dev/null || ! command -v nginx >/dev/null
   apt-get install -y -qq mono-devel mono-fastcgi-server4 nginx-light postgresql-15 >/dev/null
 fi
 
-pg_ctlcluster 15 main start 2>/dev/null || true
+pg_ctlcluster 15 main start >/dev/null 2>&1 || true
 for i in $(seq 30); do pg_isready -q -h 127.0.0.1 && break; sleep 1; done
 psql_admin() { su postgres -c "psql -q -v ON_ERROR_STOP=1 $*"; }
 if [ "${FRESH_DB:-0}" = 1 ]; then
-  psql_admin "-c 'drop database if exists cap'"
+  psql_admin "-c 'set client_min_messages=warning' -c 'drop database if exists cap with (force)'"
 fi
 psql_admin "-tAc \"select 1 from pg_roles where rolname='cap'\"" | grep -q 1 \
   || psql_admin "-c \"create role cap login password 'cap'\""
@@ -67,7 +67,7 @@ echo $! > "$run/fastcgi.pid"
 nginx -c "$run/nginx.conf"
 
 for i in $(seq 120); do
-  curl -s -o /dev/null "http://127.0.0.1:$port/Styles/cap.css" && break
+  curl -sf -o /dev/null "http://127.0.0.1:$port/Styles/cap.css" && break
   sleep 1
 done
 echo "Site: http://127.0.0.1:$port/"
