@@ -134,5 +134,61 @@ namespace NsCAPDAL
             return QueryTable("select distinct sectionid from tblstudents where courseid = @p0 and branchid = @p1 and sectionid > 0 order by sectionid",
                 courseId, branchId);
         }
+
+        /// <summary>Table 0: the student (branch name, current semester); Table 1: the course's semesters; Table 2: open backlogs.</summary>
+        public DataSet ShowStudentBacklogs(string rollNo)
+        {
+            return Query(@"select st.rollno, st.studentname, b.branchname as branch, sem.semestername
+                from tblstudents st join tblbranches b on b.branchid = st.branchid
+                left join tblsemesters sem on sem.courseid = st.courseid and sem.batch = st.batch where st.rollno = @p0;
+                select sem.semesterid, sem.semestername from tblsemesters sem join tblstudents st on st.courseid = sem.courseid
+                where st.rollno = @p0 order by sem.semesterid;
+                select sb.semesterid, sb.subjectname from tblmarks m join tblstudents st on st.studentid = m.studentid
+                join tblsubjects sb on sb.subjectid = m.subjectid where st.rollno = @p0 and m.result = 'F'
+                order by sb.semesterid, sb.subjectcode", rollNo);
+        }
+
+        public DataTable getSemesters(int courseId)
+        {
+            return QueryTable("select semesterid, semestername, coalesce(batch, 0) as batch from tblsemesters where courseid = @p0 order by semesterid", courseId);
+        }
+
+        /// <summary>
+        /// Table 0: the students of the course, branch and batch who have open backlogs; Table 1: those backlogs
+        /// (studentid, semester = the subject's semester, subjectname). marksSemester &lt;= 0 means every semester.
+        /// The callers always pass -1 and 0 as the third and fourth arguments; they filter nothing.
+        /// </summary>
+        public DataSet ShowStudentsBacklogs(int courseId, int branchId, int minusOne, int zero, int marksSemester, int batch)
+        {
+            const string backlogs = @"from tblmarks m join tblstudents st on st.studentid = m.studentid
+                join tblsubjects sb on sb.subjectid = m.subjectid
+                where m.result = 'F' and st.courseid = @p0 and st.branchid = @p1 and st.batch = @p2
+                and (@p3 <= 0 or sb.semesterid = @p3)";
+            return Query("select distinct st.studentid, st.rollno, st.studentname " + backlogs + " order by st.rollno; "
+                + "select st.studentid, sb.semesterid as semester, sb.subjectname " + backlogs + " order by st.studentid, sb.subjectcode",
+                courseId, branchId, batch, marksSemester);
+        }
+
+        /// <summary>The students with an open backlog in the subject, with their current semester as csemester.</summary>
+        public DataTable getStudentsByBacklogSubjectWise(int subjectId)
+        {
+            return QueryTable(@"select st.rollno, st.studentname, coalesce(sem.semestername, '-') as csemester
+                from tblmarks m join tblstudents st on st.studentid = m.studentid
+                left join tblsemesters sem on sem.courseid = st.courseid and sem.batch = st.batch
+                where m.subjectid = @p0 and m.result = 'F' order by st.rollno", subjectId);
+        }
+
+        /// <summary>Every supplementary attempt of a student: subject, sitting, marks and whether it is cleared now.</summary>
+        public DataTable GetStudentSupplyDetails(string rollNo)
+        {
+            return QueryTable(@"select sem.semestername, sb.subjectcode, sb.subjectname, eh.examtype, eh.heldmonth, eh.heldyear, sp.marksobtained,
+                    case when m.result = 'P' then 'Cleared' else 'Pending' end as status
+                from tblsupplymarks sp join tblstudents st on st.studentid = sp.studentid
+                join tblsubjects sb on sb.subjectid = sp.subjectid
+                join tblsemesters sem on sem.courseid = sb.courseid and sem.semesterid = sb.semesterid
+                join tblexamheld eh on eh.heldserialno = sp.held_serialno
+                left join tblmarks m on m.studentid = sp.studentid and m.subjectid = sp.subjectid
+                where st.rollno = @p0 order by sb.semesterid, sb.subjectcode, eh.heldyear, eh.heldmonth", rollNo);
+        }
     }
 }

@@ -73,4 +73,62 @@ public class General
         return "<select id='ddlRegulation' onchange=\"" + HttpUtility.HtmlAttributeEncode(onChange) + "\">"
             + FillRegulations(courseId, firstValue, firstText) + "</select>";
     }
+
+    static string Select(string id, string onChange, string firstValue, string firstText, DataTable dt, string valueColumn, string textColumn)
+    {
+        StringBuilder sb = new StringBuilder("<select id='" + id + "' onchange=\"" + HttpUtility.HtmlAttributeEncode(onChange) + "\">");
+        sb.Append("<option value='" + firstValue + "'>" + firstText + "</option>");
+        if (dt != null)
+        {
+            foreach (DataRow dr in dt.Rows)
+                sb.Append("<option value='" + HttpUtility.HtmlAttributeEncode(dr[valueColumn].ToString()) + "'>" + HttpUtility.HtmlEncode(dr[textColumn].ToString()) + "</option>");
+        }
+        return sb.Append("</select>").ToString();
+    }
+
+    /// <summary>
+    /// The subject select, id ddlSubjectList (value = subject id), of a course, branch, semester and regulation,
+    /// running script on change; a multiple select when isMultiple, with "-Select-" (0) first when isShowSelect.
+    /// </summary>
+    public string ShowSubjects(int courseId, int branchId, int semesterId, bool isMultiple, string script, bool isShowSelect, string regulation)
+    {
+        string html = Select("ddlSubjectList", script, "0", "-Select-", new CAPAdminDAL().GetSubjects(courseId, branchId, semesterId, regulation), "subjectid", "subjectname");
+        if (!isShowSelect)
+            html = html.Replace("<option value='0'>-Select-</option>", "");
+        return "Subject : " + (isMultiple ? html.Replace("<select ", "<select multiple='multiple' ") : html);
+    }
+
+    /// <summary>The course's branch select (id ddlBranch_{suffix}) and semester select (id ddlYear_{suffix}).</summary>
+    public string ShowBranchAndYear(int courseId, string suffix, string branchScript, string yearScript)
+    {
+        DataSet ds = new CAPAdminDAL().GetBranchesAndSemestersByCourseId(courseId);
+        return "Branch : " + Select("ddlBranch_" + suffix, branchScript, "0", "-Select-", ds == null ? null : ds.Tables[0], "branchid", "branchname")
+            + "&nbsp;Semester : " + Select("ddlYear_" + suffix, yearScript, "-1", "-Select-", ds == null ? null : ds.Tables[1], "semesterid", "semestername");
+    }
+
+    /// <summary>A student's supplementary attempts (subject, sitting, marks, cleared or pending), with a heading when withHeading.</summary>
+    public string ShowStudentSupplyDetails(string rollNo, bool withHeading)
+    {
+        DataTable dt = new CAPAdminDAL().GetStudentSupplyDetails(rollNo);
+        if (dt == null)
+            return "<span class='style24'>Sorry, database error !</span>";
+        StringBuilder sb = new StringBuilder(withHeading ? "<div class='reportHeading2WithBackground'>SUPPLEMENTARY DETAILS</div>" : "");
+        if (dt.Rows.Count == 0)
+            return sb.Append("<span class='reportData1'>No supplementary exams</span>").ToString();
+        sb.Append("<table width='90%' cellspacing='0' cellpadding='2'><tr class='reportHeading2WithBackground'>");
+        foreach (string heading in new[] { "Semester", "Subject", "Exam", "Held", "Marks", "Status" })
+            sb.Append("<td align='left' class='headcellBorder'>" + heading + "</td>");
+        sb.Append("</tr>");
+        foreach (DataRow dr in dt.Rows)
+        {
+            int marks = Convert.ToInt32(dr["marksobtained"]);
+            sb.Append("<tr><td class='cellBorder'>" + HttpUtility.HtmlEncode(dr["semestername"].ToString()) + "</td>"
+                + "<td class='cellBorder'>" + HttpUtility.HtmlEncode(dr["subjectcode"] + " - " + dr["subjectname"]) + "</td>"
+                + "<td class='cellBorder'>" + (dr["examtype"].ToString() == "R" ? "Regular" : "Supplementary") + "</td>"
+                + "<td class='cellBorder'>" + dr["heldmonth"] + "/" + dr["heldyear"] + "</td>"
+                + "<td class='cellBorder'>" + (marks == -1 ? "AB" : marks == -2 ? "-" : marks == -3 ? "Grade" : marks.ToString()) + "</td>"
+                + "<td class='cellBorder'>" + dr["status"] + "</td></tr>");
+        }
+        return sb.Append("</table>").ToString();
+    }
 }

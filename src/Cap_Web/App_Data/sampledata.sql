@@ -49,3 +49,31 @@ insert into tblseatingplandetails values
   (2, 1, 'R102', 3, 102, 1, 1, 6001, 0);
 alter sequence tblexams_examid_seq restart with 2;
 alter sequence tblexamschedule_serialno_seq restart with 3;
+
+-- backlogs: marks of semesters 1 and 2 of the 2015 Computer Science class and of a 2014 student.
+-- 15A01 has backlogs in two semesters; 15A01 and 15A02 cleared Physics at the supplementary exam; 15A03 has none.
+insert into tblcourses values (3, 'M.Tech');
+insert into tblbranches values (4, 3, 'VLSI Design', 'VL');
+insert into tblregulations values (3, '13', 'M', null);
+insert into tblsemesters values (3, 1, 'Semester 1', null);
+insert into tblsubjects values
+  (111, 1, 1, 1, '13', 'CS101', 'Mathematics I', 'M1', 'T', 'N', 4, 25, 10, 75, 30, 100, 40),
+  (112, 1, 1, 1, '13', 'CS102', 'Physics', 'PHY', 'T', 'N', 3, 25, 10, 75, 30, 100, 40),
+  (121, 1, 1, 2, '13', 'CS201', 'Mathematics II', 'M2', 'T', 'N', 4, 25, 10, 75, 30, 100, 40),
+  (122, 1, 1, 2, '13', 'CS202', 'Programming in C', 'PC', 'T', 'N', 4, 25, 10, 75, 30, 100, 40);
+insert into tblstudents values (9, '14A01', 'Indira Priya', 1, 1, 2014, 1, '9000000009', 'ST');
+insert into tblexamheld values
+  (1, 1, 2015, 1, 'R', 11, 2015), (2, 1, 2015, 1, 'S', 5, 2016), (3, 1, 2015, 2, 'R', 5, 2016),
+  (4, 1, 2014, 1, 'R', 11, 2014);
+alter sequence tblexamheld_heldserialno_seq restart with 5;
+-- marks: student, subject, semester, internal, external, grade, credits, result, sitting
+insert into tblmarks values
+  (1, 111, 1, 12, 20, null, 0, 'F', 1), (1, 112, 1, 20, 45, null, 3, 'P', 2),
+  (1, 121, 2, 10, 15, null, 0, 'F', 3), (1, 122, 2, 11, 22, null, 0, 'F', 3),
+  (2, 111, 1, 20, 55, null, 4, 'P', 1), (2, 112, 1, 18, 41, null, 3, 'P', 2),
+  (2, 121, 2, 21, 60, null, 4, 'P', 3), (2, 122, 2, 19, 48, null, 4, 'P', 3),
+  (3, 111, 1, 22, 62, null, 4, 'P', 1), (3, 112, 1, 23, 58, null, 3, 'P', 1),
+  (3, 121, 2, 24, 66, null, 4, 'P', 3), (3, 122, 2, 20, 57, null, 4, 'P', 3),
+  (9, 111, 1, 9, -1, null, 0, 'F', 4);
+-- supplementary attempts: student, subject, marks, sitting
+insert into tblsupplymarks values (1, 111, 20, 1), (1, 112, 24, 1), (2, 112, 25, 1), (9, 111, -1, 4);

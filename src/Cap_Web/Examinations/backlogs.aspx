@@ -47,6 +47,13 @@
                             </td>
                         </tr>
                         <tr>
+                            <td colspan="3" align="left">
+                                <div id="divRegulation"></div>
+                                <div id="divBranchYear"></div>
+                                <div id="divSubjects"></div>
+                            </td>
+                        </tr>
+                        <tr>
                             <td align="right">
                                 Roll Number
                             </td>
@@ -60,11 +67,18 @@
                             <td colspan="2">
                             </td>
                             <td align="left">
-                                <input type="button" value="Save" class="buttonStyle" onclick="OnBettermentSaveClick()" /></td?
+                                <input type="button" value="Save" class="buttonStyle" onclick="OnBettermentSaveClick()" /></td>
                         </tr>
                     </table>
                 </td>
             </tr>
+            <tr>
+                <td align="left">
+                    Class wise : <select id="ddlCourseClass" onchange="fillSemesters()"></select>
+                    <span id="divSemesters"></span>
+                </td>
+            </tr>
         </table>
+        <div id="divResult"></div>
     </div>
 </asp:Content>

@@ -271,16 +271,16 @@ public partial class Examinations_backlogs : System.Web.UI.Page
                 DataTable dt = ds.Tables[0], dtsem = ds.Tables[1];
                 #region for each course
                 DataRow[] rows = dtsem.Select("batch>0", "batch");
-                int[] batchs = new int[rows.Length + 3];
+                int[] batchs = new int[rows.Length > 0 ? rows.Length + 3 : 0];
                 int bitx = 0;
                 foreach (DataRow dr in rows)
                 {
                     batchs[bitx] = Convert.ToInt16(dr["batch"]);
                     bitx++;
                 }
-                for (int j = 0; j < 3; j++)
+                for (int j = 0; j < batchs.Length - rows.Length; j++)
                 {
-                    batchs[bitx] = batchs[bitx] + 1;
+                    batchs[bitx] = batchs[bitx - 1] + 1;
                     bitx++;
                 }
                 sbresult.Append("<tr><td align='center' class='reportHeading2'>" + arrcoursename[c] + "</td></tr>");
