@@ -58,8 +58,11 @@ namespace NsCAPDAL
             return ds == null ? null : ds.Tables[0];
         }
 
-        /// <summary>Runs the work in one transaction: "" when it commits, else the error text.</summary>
-        static string Save(Action<NpgsqlConnection, Func<string, object[], int>> work)
+        /// <summary>Runs one statement inside a save's transaction; returns the rows it touched.</summary>
+        delegate int Exec(string sql, params object[] values);
+
+        /// <summary>Runs the work in one transaction: "" when it commits; the work's refusal or the error text otherwise.</summary>
+        static string Save(Func<Exec, string> work)
         {
             try
             {
@@ -68,16 +71,17 @@ namespace NsCAPDAL
                     conn.Open();
                     using (NpgsqlTransaction tran = conn.BeginTransaction())
                     {
-                        work(conn, (sql, values) =>
+                        string refusal = work((sql, values) =>
                         {
                             NpgsqlCommand cmd = Command(sql, conn, values);
                             cmd.Transaction = tran;
                             return cmd.ExecuteNonQuery();
                         });
-                        tran.Commit();
+                        if (refusal == "")
+                            tran.Commit();
+                        return refusal;
                     }
                 }
-                return "";
             }
             catch (Exception ex)
             {
@@ -189,6 +193,37 @@ namespace NsCAPDAL
                 join tblexamheld eh on eh.heldserialno = sp.held_serialno
                 left join tblmarks m on m.studentid = sp.studentid and m.subjectid = sp.subjectid
                 where st.rollno = @p0 order by sb.semesterid, sb.subjectcode, eh.heldyear, eh.heldmonth", rollNo);
+        }
+
+        /// <summary>The class-semester record: courseid, branchid, semesterid, finalother.</summary>
+        public DataTable GetSemesterDetailsById(int semesterId)
+        {
+            return QueryTable("select courseid, branchid, semesterid, finalother from tblsemesterdetails where id = @p0", semesterId);
+        }
+
+        /// <summary>The semester's subjects of every regulation, with the regulation type and the class-semester's finalother ('N' without a record).</summary>
+        public DataTable GetBetterment(int courseId, int branchId, int semesterId)
+        {
+            return QueryTable(@"select sb.subjectid, sb.subjectname, sb.islookup, r.regulationtypecode, coalesce(sd.finalother, 'N') as finalother
+                from tblsubjects sb join tblregulations r on r.courseid = sb.courseid and r.regulation = sb.regulation
+                left join tblsemesterdetails sd on sd.courseid = sb.courseid and sd.branchid = sb.branchid and sd.semesterid = sb.semesterid
+                where sb.courseid = @p0 and sb.branchid = @p1 and sb.semesterid = @p2 order by sb.subjectid", courseId, branchId, semesterId);
+        }
+
+        /// <summary>Registers the student for betterment in the subject; refuses an unknown roll number, a subject not of the semester, or a second registration.</summary>
+        public string InsertBetterment(string rollNo, int semesterId, string subjectCode, int subjectId)
+        {
+            DataTable dt = QueryTable(@"select (select studentid from tblstudents where rollno = @p0) as studentid,
+                exists (select 1 from tblsubjects where subjectid = @p1 and semesterid = @p2 and subjectcode = @p3) as subjectok",
+                rollNo, subjectId, semesterId, subjectCode);
+            if (dt == null)
+                return "Database error";
+            if (dt.Rows[0]["studentid"] == DBNull.Value)
+                return "Invalid roll number " + rollNo;
+            if (!(bool)dt.Rows[0]["subjectok"])
+                return "Subject " + subjectCode + " is not of this semester";
+            return Save(exec => exec("insert into tblbetterment (studentid, subjectid) values (@p0, @p1) on conflict do nothing",
+                dt.Rows[0]["studentid"], subjectId) == 0 ? "Already registered for betterment in " + subjectCode : "");
         }
     }
 }

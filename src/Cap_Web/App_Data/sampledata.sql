@@ -77,3 +77,14 @@ insert into tblmarks values
   (9, 111, 1, 9, -1, null, 0, 'F', 4);
 -- supplementary attempts: student, subject, marks, sitting
 insert into tblsupplymarks values (1, 111, 20, 1), (1, 112, 24, 1), (2, 112, 25, 1), (9, 111, -1, 4);
+
+-- betterment: the CBCS2015 first semester (finalother 'Y') with five subjects, one of them a look-up subject;
+-- the regulation 13 third semester of Computer Science has finalother 'N'
+insert into tblsubjects values
+  (131, 1, 1, 1, '15', 'CS1501', 'Engineering Mathematics', 'EM', 'T', 'N', 4, 30, 12, 70, 28, 100, 40),
+  (132, 1, 1, 1, '15', 'CS1502', 'Engineering Chemistry', 'EC', 'T', 'N', 3, 30, 12, 70, 28, 100, 40),
+  (133, 1, 1, 1, '15', 'CS1503', 'English', 'ENG', 'T', 'Y', 2, 30, 12, 70, 28, 100, 40),
+  (134, 1, 1, 1, '15', 'CS1504', 'Problem Solving', 'PS', 'T', 'N', 4, 30, 12, 70, 28, 100, 40),
+  (135, 1, 1, 1, '15', 'CS1505', 'Engineering Drawing', 'ED', 'T', 'N', 3, 30, 12, 70, 28, 100, 40);
+insert into tblsemesterdetails values (1, 1, 1, 1, 'Y'), (2, 1, 1, 3, 'N');
+alter sequence tblsemesterdetails_id_seq restart with 3;

@@ -1,55 +1,127 @@
 using System;
-using System.Data;
+using System.Text;
+using System.Linq;
 using System.Web;
-using System.Web.Security;
 using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Data;
+using System.Web.Security;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using System.Web.UI.HtmlControls;
-using System.Text;
-
+using Ajax;
 using NsCAPDAL;
 using Newtonsoft.Json;
 using EduMinistry.Security;
+
 public partial class betterment : System.Web.UI.Page
 {
-    #region Variable Decalration
     private CAPAdminDAL objAdmin;
-    #endregion
-    #region Events
+
+    #region Page Events
+
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)
         {
-            int semesterId = int.Parse(Request.QueryString["semId"] + "");
-            CAPAdminDAL objDal = new CAPAdminDAL();
-            DataTable dtSemester = objDal.GetSemesterDetailsById(semesterId);
-
-            string serializedContent = Utilities.Cast<string>(Request.QueryString["serialized_context"]);
-            UserLoginInformation userLoginInformation = JsonConvert.DeserializeObject<UserLoginInformation>(serializedContent);
-
-            int academicYear = userLoginInformation.GlobalAcademicId;
-           
-
-            if (dtSemester.Rows.Count > 0)
+            Utility.RegisterTypeForAjax(typeof(betterment));
+            CourseBranchSemester1.IsShowSection = false;
+            if (Request.QueryString["semId"] == null)
             {
-                Session["CourseId"] = dtSemester.Rows[0]["CourseId"].ToString();
-                Session["BranchId"] = dtSemester.Rows[0]["BranchId"].ToString();
-                Session["SemesterId"] = dtSemester.Rows[0]["SemesterId"].ToString();
-                Session["AcademicYearId"] = academicYear.ToString();
-                Session["userLogo"] = CAPBase.UniversityLogo();
-
+                HtmlGenericControl masterbody = (HtmlGenericControl)Master.FindControl("MasterBody");
+                masterbody.Attributes.Add("onload", "BettermentOnLoad()");
+                CourseBranchSemester1.CourseMethods = "LoadSubjects()";
+                CourseBranchSemester1.BranchMethods = "LoadSubjects()";
+                CourseBranchSemester1.SemesterMethods = "LoadSubjects()";
             }
-            if (Session["roleName"] + "" != "HOD")
-                CourseBranchSemester1.Visible = false;
-            System.Web.UI.HtmlControls.HtmlGenericControl body = (System.Web.UI.HtmlControls.HtmlGenericControl)this.Master.FindControl("MasterBody");
-            body.Attributes.Add("onload", "BettermentLoad()");
-            CourseBranchSemester1.CourseMethods="ShowBetterment()";
-            CourseBranchSemester1.BranchMethods="ShowBetterment()";
-            CourseBranchSemester1.SemesterMethods="ShowBetterment()";
+            else
+            {
+                // Opened by the portal with a class semester: the betterment / improvement form of that semester.
+                int semesterId = int.Parse(Request.QueryString["semId"] + "");
+                CAPAdminDAL objDal = new CAPAdminDAL();
+                DataTable dtSemester = objDal.GetSemesterDetailsById(semesterId);
+
+                string serializedContent = Utilities.Cast<string>(Request.QueryString["serialized_context"]);
+                UserLoginInformation userLoginInformation = JsonConvert.DeserializeObject<UserLoginInformation>(serializedContent);
+
+                int academicYear = userLoginInformation.GlobalAcademicId;
+
+
+                if (dtSemester.Rows.Count > 0)
+                {
+                    Session["CourseId"] = dtSemester.Rows[0]["CourseId"].ToString();
+                    Session["BranchId"] = dtSemester.Rows[0]["BranchId"].ToString();
+                    Session["SemesterId"] = dtSemester.Rows[0]["SemesterId"].ToString();
+                    Session["AcademicYearId"] = academicYear.ToString();
+                    Session["userLogo"] = CAPBase.UniversityLogo();
+
+                }
+                if (Session["roleName"] + "" != "HOD")
+                    CourseBranchSemester1.Visible = false;
+                System.Web.UI.HtmlControls.HtmlGenericControl body = (System.Web.UI.HtmlControls.HtmlGenericControl)this.Master.FindControl("MasterBody");
+                body.Attributes.Add("onload", "BettermentLoad()");
+                CourseBranchSemester1.CourseMethods="ShowBetterment()";
+                CourseBranchSemester1.BranchMethods="ShowBetterment()";
+                CourseBranchSemester1.SemesterMethods="ShowBetterment()";
+            }
         }
     }
+
     #endregion
+
+    #region Methods
+
+    [AjaxMethod]
+    public string FillSubjects(int courseId, int branchId, int semesterId)
+    {
+        StringBuilder strData = new StringBuilder();
+        objAdmin = new CAPAdminDAL();
+        DataTable tblSubjects = objAdmin.GetSubjects(courseId, branchId, semesterId);
+        if (tblSubjects != null)
+        {
+            if (tblSubjects.Rows.Count > 0)
+            {
+                strData.Append("<table width='75%' cellspacing='2' cellpadding='1' border='0'>");
+                strData.Append("<tr><td style='width:30%' align='right'>Subject</td><td style='width:1%'>:</td>");
+                strData.Append("<td align='left'><select id='ddlSubject'><option value='-1'>Select Subject</option>");
+                foreach (DataRow dr in tblSubjects.Rows)
+                {
+                    strData.Append("<option value='" + dr["SubjectId"].ToString() + "'>" + dr["SubjectCode"].ToString() + "</option>");
+                }
+                strData.Append("</select></td></tr>");
+                strData.Append("<tr><td align='right'>Roll Number</td><td>:</td>");
+                strData.Append("<td align='left'><input type='text' id='txtRollNo' /></td></tr>");
+                strData.Append("<tr><td colspan='2'></td><td align='left'><input type='button' value='Save' class='buttonStyle' onclick='OnBettermentSaveClick()' /></td></tr>");
+                strData.Append("</table>");
+            }
+            else
+            {
+                strData.Append("<span class='subMainHead'>No subjects</span>");
+            }
+        }
+        else
+        {
+            strData.Append("<span class='subMainHead'>Database error...</span>");
+        }
+        return strData.ToString();
+    }
+
+    [AjaxMethod]
+    public string SaveBetterment(string rollNo, int semesterId, string subjectCode, int subjectId)
+    {
+        objAdmin = new CAPAdminDAL();
+        return objAdmin.InsertBetterment(rollNo, semesterId, subjectCode, subjectId);
+    }
+
+    #endregion
+
+    /// <summary>The class-semester record GetBetterment reads its flags from (FinalOther: 'Y' or 'N').</summary>
+    private class SemesterRecord
+    {
+        public string FinalOther;
+    }
+
+    private SemesterRecord semReg;
+
     #region Ajax methods
     //This method is used to Get betterment
     [Ajax.AjaxMethod()]
@@ -69,7 +141,7 @@ public partial class betterment : System.Web.UI.Page
 
         if ((dt != null) && (dt.Rows.Count > 0))
         {
-            
+            semReg = new SemesterRecord { FinalOther = dt.Rows[0]["FinalOther"].ToString() };
             StringBuilder sb = new StringBuilder();
             for (int iIndex = 0; iIndex < dt.Rows.Count; iIndex = iIndex + 3)
             {
