@@ -225,5 +225,34 @@ namespace NsCAPDAL
             return Save(exec => exec("insert into tblbetterment (studentid, subjectid) values (@p0, @p1) on conflict do nothing",
                 dt.Rows[0]["studentid"], subjectId) == 0 ? "Already registered for betterment in " + subjectCode : "");
         }
+
+        /// <summary>The course's semesters (semesterid, semestername, batch); withBatch: only those a batch is in now.</summary>
+        public DataTable GetBatchAndSemester(int courseId, bool withBatch)
+        {
+            return QueryTable("select semesterid, semestername, batch from tblsemesters where courseid = @p0 and (not @p1 or batch is not null) order by semesterid",
+                courseId, withBatch);
+        }
+
+        /// <summary>Table 0: the internal exams (examid, examname) of a course and semester.</summary>
+        public DataSet GetInternalExams(int courseId, int semesterId)
+        {
+            return Query("select examid, examname from tblexams where courseid = @p0 and semesterid = @p1 and examtype = 'I' order by examid", courseId, semesterId);
+        }
+
+        /// <summary>
+        /// Table 0: the exam's sessions (edate dd/MM/yyyy, fromtime and totime as text, serialno) in time order;
+        /// Table 1: the subject each branch writes in each session (branch, serialno, subjectname), of the scheme ("" = any).
+        /// </summary>
+        public DataSet GetExamScheduleReport(int examId, int semesterId, string scheme)
+        {
+            return Query(@"select to_char(examdate, 'DD/MM/YYYY') as edate, to_char(fromtime, 'HH12:MI AM') as fromtime,
+                    to_char(totime, 'HH12:MI AM') as totime, serialno
+                from tblexamschedule es where examid = @p0 order by es.examdate, es.fromtime;
+                select b.branchname as branch, es.serialno, sb.subjectname
+                from tblexamschedule es join tblexamschedulesubjects ss on ss.serialno = es.serialno
+                join tblsubjects sb on sb.subjectid = ss.subjectid join tblbranches b on b.branchid = sb.branchid
+                where es.examid = @p0 and sb.semesterid = @p1 and (@p2 = '' or sb.regulation = @p2)
+                order by b.branchname, es.examdate, es.fromtime", examId, semesterId, scheme);
+        }
     }
 }

@@ -21,6 +21,14 @@ public class General
         return "<table width='100%'><tr><td align='center' class='mainHeading'>" + InstitutionName + "</td></tr></table>";
     }
 
+    /// <summary>A dd/MM/yyyy date (a time may follow) as yyyy-MM-dd, which parses the same under any culture.</summary>
+    public static string DateConversion(string date)
+    {
+        string[] parts = date.Trim().Split(new[] { ' ' }, 2);
+        string[] dmy = parts[0].Split('/', '-', '.');
+        return dmy[2] + "-" + dmy[1].PadLeft(2, '0') + "-" + dmy[0].PadLeft(2, '0') + (parts.Length > 1 ? " " + parts[1] : "");
+    }
+
     /// <summary>The letterhead and the report heading (written as given: callers pass HTML).</summary>
     public static string ReportHead(string heading)
     {

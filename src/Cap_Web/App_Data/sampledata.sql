@@ -88,3 +88,17 @@ insert into tblsubjects values
   (135, 1, 1, 1, '15', 'CS1505', 'Engineering Drawing', 'ED', 'T', 'N', 3, 30, 12, 70, 28, 100, 40);
 insert into tblsemesterdetails values (1, 1, 1, 1, 'Y'), (2, 1, 1, 3, 'N');
 alter sequence tblsemesterdetails_id_seq restart with 3;
+
+-- exam time table: Mid Term Examination I of the third semester on three dates, two sessions on the second;
+-- Electronics writes nothing in the first session of the second date
+insert into tblsubjects values
+  (105, 1, 1, 3, '13', 'CS304', 'Computer Organization', 'CO', 'T', 'N', 3, 25, 10, 75, 30, 100, 40),
+  (202, 1, 2, 3, '13', 'EC302', 'Electronic Circuits', 'ECI', 'T', 'N', 4, 25, 10, 75, 30, 100, 40),
+  (203, 1, 2, 3, '13', 'EC303', 'Network Theory', 'NT', 'T', 'N', 3, 25, 10, 75, 30, 100, 40);
+insert into tblexams values (2, 1, 3, 'I', 'Mid Term Examination I'), (3, 1, 3, 'I', 'Mid Term Examination II');
+insert into tblexamschedule values
+  (3, 2, '2016-09-05', '10:00', '12:00'), (4, 2, '2016-09-06', '10:00', '12:00'),
+  (5, 2, '2016-09-06', '14:00', '16:00'), (6, 2, '2016-09-07', '10:00', '12:00');
+insert into tblexamschedulesubjects values (3, 101), (3, 201), (4, 102), (5, 103), (5, 202), (6, 105), (6, 203);
+alter sequence tblexams_examid_seq restart with 4;
+alter sequence tblexamschedule_serialno_seq restart with 7;

@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Text;
-using NsCAPAttendance;
 using NsCAPDAL;
 
 public partial class ExamsTimeTableReport : System.Web.UI.Page
@@ -31,7 +30,7 @@ public partial class ExamsTimeTableReport : System.Web.UI.Page
                 MasterBody.Attributes.Add("onload", "_onBodyLoad()");
             }
 
-            ddlCourse.Attributes.Add("onchange", "_fillSemesters();_fillExams()");
+            ddlCourse.Attributes.Add("onchange", "_fillSemesters();_fillExams();_fillRegulations()");
 
 
             dalExams = new CAPAdminDAL();
@@ -41,6 +40,7 @@ public partial class ExamsTimeTableReport : System.Web.UI.Page
             ddlCourse.DataValueField = "CourseId";
             ddlCourse.DataSource = dsCourse[0];
             ddlCourse.DataBind();
+            ddlCourse.Items.Insert(0, new ListItem("-Select-", "0"));
         }
 
     }

@@ -129,7 +129,7 @@
         }
         function _fillRegulations() {
             var courseId = _getCourse().value;
-            Common.ShowRegulations(courseId, OnSucessShowRegulations, _callbackError);
+            ExamsTimeTableReport.ShowRegulations(courseId, OnSucessShowRegulations, _callbackError);
             return false;
         }
         function OnSucessShowRegulations(response) {
