@@ -33,7 +33,7 @@ if [ -z "$(PGPASSWORD=cap psql -h 127.0.0.1 -U cap -d cap -tAc "select to_regcla
   done
 fi
 
-[ -f "$site/Bin/Cap_Web.Stubs.dll" ] && [ -f "$site/Scripts/jquery-1.2.6.min.js" ] || dotnet build "$root/Cap_Web.csproj" -nologo -v q
+[ -f "$site/Bin/Cap_Web.Stubs.dll" ] && [ -f "$site/Scripts/jsDatePick.min.1.3.js" ] || dotnet build "$root/Cap_Web.csproj" -nologo -v q
 
 mkdir -p "$run" "$site/TempPhotos"
 "$root/scripts/stop.sh" >/dev/null 2>&1 || true

@@ -89,6 +89,16 @@ namespace NsCAPDAL
             }
         }
 
+        /// <summary>
+        /// Runs a batch of statements that the pages separate only by spaces (T-SQL style), one statement at a time,
+        /// splitting before each Update or Delete; the values in such batches are numbers, so no literal holds the words.
+        /// </summary>
+        static void RunBatch(Exec exec, string sql)
+        {
+            foreach (string statement in Regex.Split(sql, @"(?i)\s+(?=(?:update|delete)\s)").Where(part => part.Trim() != ""))
+                exec(statement);
+        }
+
         public DataTable GetSubjects(int courseId, int branchId, int semesterId, string regulation = null)
         {
             return QueryTable(@"select subjectid, subjectcode, subjectname, regulation, shortform, subjecttype, islookup, credits,
@@ -253,6 +263,44 @@ namespace NsCAPDAL
                 join tblsubjects sb on sb.subjectid = ss.subjectid join tblbranches b on b.branchid = sb.branchid
                 where es.examid = @p0 and sb.semesterid = @p1 and (@p2 = '' or sb.regulation = @p2)
                 order by b.branchname, es.examdate, es.fromtime", examId, semesterId, scheme);
+        }
+
+        public DataTable GetClassRooms(char roomType)
+        {
+            return QueryTable("select roomno from tblclassrooms where roomtype = @p0 order by roomno", roomType);
+        }
+
+        /// <summary>
+        /// The seats of a room in the session that starts at doe: serialno, sequenceno, rollno, isattend, mainanswerbooksno,
+        /// setno, noofaddnls. The out values: the number of subjects seated, the exam's name and the subjects' names.
+        /// </summary>
+        public DataTable GetSeatingPlan(string roomNo, DateTime doe, out string noofExams, out string nameOfExam, out string subjectName)
+        {
+            const string seats = @"from tblseatingplandetails sp join tblexamschedule es on es.serialno = sp.serialno
+                join tblexams e on e.examid = es.examid join tblsubjects sb on sb.subjectid = sp.subjectid
+                join tblstudents st on st.studentid = sp.studentid
+                where sp.roomno = @p0 and es.examdate = @p1 and es.fromtime = @p2";
+            DataSet ds = Query("select sp.serialno, sp.sequenceno, st.rollno, sp.isattend, sp.mainanswerbooksno, sp.setno, sp.noofaddnls "
+                + seats + " order by sp.sequenceno; select count(distinct sb.subjectid) as exams, min(e.examname) as examname, "
+                + "string_agg(distinct sb.subjectname, ', ') as subjects " + seats, roomNo, doe.Date, doe.TimeOfDay);
+            noofExams = nameOfExam = subjectName = "";
+            if (ds == null)
+                return null;
+            DataRow info = ds.Tables[1].Rows[0];
+            noofExams = info["exams"].ToString();
+            nameOfExam = info["examname"].ToString();
+            subjectName = info["subjects"].ToString();
+            return ds.Tables[0];
+        }
+
+        /// <summary>Runs the page's batch of attendance updates in one transaction.</summary>
+        public string SaveSeatingPlanDetails(string sql)
+        {
+            return Save(exec =>
+            {
+                RunBatch(exec, sql);
+                return "";
+            });
         }
     }
 }

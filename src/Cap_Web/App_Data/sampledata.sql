@@ -102,3 +102,13 @@ insert into tblexamschedule values
 insert into tblexamschedulesubjects values (3, 101), (3, 201), (4, 102), (5, 103), (5, 202), (6, 105), (6, 203);
 alter sequence tblexams_examid_seq restart with 4;
 alter sequence tblexamschedule_serialno_seq restart with 7;
+
+-- external attendance: room R102 on 25/11/2016 at 2 PM seats four candidates of two subjects, none marked yet
+insert into tblexamschedule values (7, 1, '2016-11-25', '14:00', '17:00');
+insert into tblexamschedulesubjects values (7, 105), (7, 201);
+insert into tblseatingplandetails values
+  (7, 1, 'R102', 1, 105, 1, null, null, null),
+  (7, 2, 'R102', 8, 201, 1, null, null, null),
+  (7, 3, 'R102', 2, 105, 2, null, null, null),
+  (7, 4, 'R102', 3, 105, 2, null, null, null);
+alter sequence tblexamschedule_serialno_seq restart with 8;

@@ -49,6 +49,7 @@
                         <td align="right" class="style24">
                             Start time :</td>
                         <td align="left">
+                            <input type="time" id="txttime" class="textStyle" />
                         </td>
                     </tr>
                     <tr>
