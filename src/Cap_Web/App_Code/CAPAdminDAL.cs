@@ -302,5 +302,24 @@ namespace NsCAPDAL
                 return "";
             });
         }
+
+        /// <summary>The latest regular or supplementary sitting of the semester number in any course: examtype, month, year.</summary>
+        public DataTable GetExamsMonthBySemester(int semesterId)
+        {
+            return QueryTable(@"select examtype, heldmonth as month, heldyear as year from tblexamheld
+                where semesterid = @p0 and examtype in ('R', 'S') order by heldyear desc, heldmonth desc limit 1", semesterId);
+        }
+
+        /// <summary>
+        /// The roll numbers registered for a subject's exam: the class now in the course, branch and semester (section &lt;= 0: all)
+        /// and everyone with an open backlog in the subject.
+        /// </summary>
+        public DataTable GetExamRegisteredStudents(int courseId, int branchId, int semesterId, int subjectId, int section)
+        {
+            return QueryTable(@"select st.rollno from tblstudents st join tblsemesters sem on sem.courseid = st.courseid and sem.batch = st.batch
+                where st.courseid = @p0 and st.branchid = @p1 and sem.semesterid = @p2 and (@p4 <= 0 or st.sectionid = @p4)
+                union select st.rollno from tblmarks m join tblstudents st on st.studentid = m.studentid
+                where m.subjectid = @p3 and m.result = 'F' order by rollno", courseId, branchId, semesterId, subjectId, section);
+        }
     }
 }

@@ -21,6 +21,12 @@ public class General
         return "<table width='100%'><tr><td align='center' class='mainHeading'>" + InstitutionName + "</td></tr></table>";
     }
 
+    /// <summary>The current time in India (UTC+5:30).</summary>
+    public static DateTime ConvertUTCTimeToIndianTime()
+    {
+        return DateTime.UtcNow.AddMinutes(330);
+    }
+
     /// <summary>A dd/MM/yyyy date (a time may follow) as yyyy-MM-dd, which parses the same under any culture.</summary>
     public static string DateConversion(string date)
     {

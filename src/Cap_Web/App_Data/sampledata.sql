@@ -112,3 +112,12 @@ insert into tblseatingplandetails values
   (7, 3, 'R102', 2, 105, 2, null, null, null),
   (7, 4, 'R102', 3, 105, 2, null, null, null);
 alter sequence tblexamschedule_serialno_seq restart with 8;
+
+-- lab award list: two labs in the third semester of Computer Science, a 2014 student failed in one of them,
+-- and the semester's regular exam held in November 2016
+insert into tblsubjects values
+  (106, 1, 1, 3, '13', 'CS305', 'Data Structures Lab', 'DSL', 'L', 'N', 2, 25, 10, 50, 25, 75, 35),
+  (107, 1, 1, 3, '13', 'CS306', 'Digital Logic Lab', 'DLL', 'L', 'N', 2, 25, 10, 50, 25, 75, 35);
+insert into tblexamheld values (5, 1, 2015, 3, 'R', 11, 2016);
+alter sequence tblexamheld_heldserialno_seq restart with 6;
+insert into tblmarks values (9, 106, 3, 12, 10, null, 0, 'F', 4);
