@@ -321,5 +321,19 @@ namespace NsCAPDAL
                 union select st.rollno from tblmarks m join tblstudents st on st.studentid = m.studentid
                 where m.subjectid = @p3 and m.result = 'F' order by rollno", courseId, branchId, semesterId, subjectId, section);
         }
+
+        /// <summary>
+        /// Each student of the course and batch with marks, and the percent of marks obtained (absent and empty count 0):
+        /// studentid, rollno, studentname, branchid, caste, obtainedpercent. Branch and section &lt;= 0, semester &lt; 0: all.
+        /// </summary>
+        public DataTable GetToppers(int courseid, int batch, int branchid, int semesterid, int sectionid)
+        {
+            return QueryTable(@"select st.studentid, st.rollno, st.studentname, st.branchid, st.caste,
+                    round(100.0 * sum(greatest(coalesce(m.imarks, 0), 0) + greatest(m.emarks, 0)) / nullif(sum(sb.totalmaxmarks), 0), 2) as obtainedpercent
+                from tblmarks m join tblstudents st on st.studentid = m.studentid join tblsubjects sb on sb.subjectid = m.subjectid
+                where st.courseid = @p0 and st.batch = @p1 and (@p2 <= 0 or st.branchid = @p2) and (@p3 < 0 or sb.semesterid = @p3)
+                    and (@p4 <= 0 or st.sectionid = @p4) and m.emarks is not null
+                group by st.studentid, st.rollno, st.studentname, st.branchid, st.caste", courseid, batch, branchid, semesterid, sectionid);
+        }
     }
 }

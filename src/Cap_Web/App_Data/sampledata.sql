@@ -121,3 +121,25 @@ insert into tblsubjects values
 insert into tblexamheld values (5, 1, 2015, 3, 'R', 11, 2016);
 alter sequence tblexamheld_heldserialno_seq restart with 6;
 insert into tblmarks values (9, 106, 3, 12, 10, null, 0, 'F', 4);
+
+-- toppers: the 2024 batch (not yet in a semester), students of two branches and two categories, with first-semester
+-- marks; 24A04 has none
+insert into tblbatches values (1, 2024, '15');
+insert into tblsubjects values
+  (211, 1, 2, 1, '15', 'EC1501', 'Engineering Physics', 'EP', 'T', 'N', 4, 30, 12, 70, 28, 100, 40),
+  (212, 1, 2, 1, '15', 'EC1502', 'Basic Electrical Engineering', 'BEE', 'T', 'N', 3, 30, 12, 70, 28, 100, 40);
+insert into tblstudents values
+  (10, '24A01', 'Jyothi Lakshmi', 1, 1, 2024, 1, '9000000010', 'OC'),
+  (11, '24A02', 'Kiran Kumar', 1, 1, 2024, 1, '9000000011', 'BC'),
+  (12, '24A03', 'Lavanya Devi', 1, 1, 2024, 2, '9000000012', 'BC'),
+  (13, '24A04', 'Mahesh Babu', 1, 1, 2024, 2, '9000000013', 'OC'),
+  (14, '24B01', 'Naveen Chandra', 1, 2, 2024, 1, '9000000014', 'OC'),
+  (15, '24B02', 'Padmaja Rani', 1, 2, 2024, 1, '9000000015', 'BC');
+insert into tblexamheld values (6, 1, 2024, 1, 'R', 2, 2025);
+alter sequence tblexamheld_heldserialno_seq restart with 7;
+insert into tblmarks values
+  (10, 131, 1, 25, 60, null, 4, 'P', 6), (10, 132, 1, 24, 58, null, 3, 'P', 6),
+  (11, 131, 1, 28, 66, null, 4, 'P', 6), (11, 132, 1, 27, 63, null, 3, 'P', 6),
+  (12, 131, 1, 15, 40, null, 4, 'P', 6), (12, 132, 1, 14, 38, null, 3, 'P', 6),
+  (14, 211, 1, 26, 62, null, 4, 'P', 6), (14, 212, 1, 25, 61, null, 3, 'P', 6),
+  (15, 211, 1, 20, 50, null, 4, 'P', 6), (15, 212, 1, 21, 44, null, 3, 'P', 6);
