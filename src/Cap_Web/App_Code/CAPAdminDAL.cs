@@ -335,5 +335,35 @@ namespace NsCAPDAL
                     and (@p4 <= 0 or st.sectionid = @p4) and m.emarks is not null
                 group by st.studentid, st.rollno, st.studentname, st.branchid, st.caste", courseid, batch, branchid, semesterid, sectionid);
         }
+
+        /// <summary>
+        /// Table 0: the internal exams (examnameid, examname); Table 1: the subjects of the course, branch and semester under
+        /// the regulation of the batch now in it; Table 2: their stored max and pass marks (subjectid, examid, maxmarks, passmarks).
+        /// </summary>
+        public DataSet GetSemesterInternalMaxMarks(int courseid, int semesterid, int branchid)
+        {
+            const string subjects = @"from tblsubjects sb join tblsemesters sem on sem.courseid = sb.courseid and sem.semesterid = sb.semesterid
+                join tblbatches bt on bt.courseid = sem.courseid and bt.batch = sem.batch
+                where sb.courseid = @p0 and sb.semesterid = @p1 and sb.branchid = @p2 and sb.regulation = bt.regulation";
+            return Query("select examnameid, examname from tblexamnames order by examnameid; "
+                + "select sb.subjectid, sb.subjectname " + subjects + " order by sb.subjectcode; "
+                + "select im.subjectid, im.examid, im.maxmarks, im.passmarks from tblinternalmaxmarks im where im.subjectid in (select sb.subjectid "
+                + subjects + ")", courseid, semesterid, branchid);
+        }
+
+        /// <summary>Stores the grid's max and pass marks, replacing the values stored for each subject and exam.</summary>
+        public string SaveSemesterInternalMaxMarks(int branchid, int semesterid, DataTable dtMaxMarks)
+        {
+            return Save(exec =>
+            {
+                foreach (DataRow dr in dtMaxMarks.Rows)
+                {
+                    exec(@"insert into tblinternalmaxmarks (subjectid, examid, maxmarks, passmarks) values (@p0, @p1, @p2, @p3)
+                        on conflict (subjectid, examid) do update set maxmarks = excluded.maxmarks, passmarks = excluded.passmarks",
+                        dr["subjectid"], dr["examid"], dr["maxmarks"], dr["passmarks"]);
+                }
+                return "";
+            });
+        }
     }
 }

@@ -143,3 +143,7 @@ insert into tblmarks values
   (12, 131, 1, 15, 40, null, 4, 'P', 6), (12, 132, 1, 14, 38, null, 3, 'P', 6),
   (14, 211, 1, 26, 62, null, 4, 'P', 6), (14, 212, 1, 25, 61, null, 3, 'P', 6),
   (15, 211, 1, 20, 50, null, 4, 'P', 6), (15, 212, 1, 21, 44, null, 3, 'P', 6);
+
+-- internal max marks: two internal exams, some marks stored for the third semester of Computer Science
+insert into tblexamnames values (1, 'Mid Term I'), (2, 'Mid Term II');
+insert into tblinternalmaxmarks values (101, 1, 20, 8), (101, 2, 20, 8), (102, 1, 25, 10);

@@ -3,7 +3,6 @@ using System.Text;
 using System.Data;
 using System.Web;
 using NsCAPDAL;
-using NsGeneral;
 
 
 public partial class Examinations_setinternalmaxmarks : System.Web.UI.Page
