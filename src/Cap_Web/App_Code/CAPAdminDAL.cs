@@ -365,5 +365,84 @@ namespace NsCAPDAL
                 return "";
             });
         }
+
+        /// <summary>
+        /// A student's record, or null for an unknown roll number. Table 0: the student (studentid, courseid, branchid,
+        /// studentname, branch, semester); Table 1: the course's semesters up to the current one; Table 2: the subjects of the
+        /// student's regulation; Table 3: the batch's exam sittings; Table 4: the marks with their subject's regulation and
+        /// sitting (helddate, heldmonth, heldyear, examtype). s1 is the marks table's name, examMode the regulation's system.
+        /// </summary>
+        public DataSet ShowStudentPastPerformance(string rollNo, ref string s1, ref char examMode)
+        {
+            DataSet ds = Query(@"select st.studentid, st.courseid, st.branchid, st.studentname, b.branchname as branch,
+                    coalesce(sem.semestername, '-') as semester, r.examsystem
+                from tblstudents st join tblbranches b on b.branchid = st.branchid
+                join tblbatches bt on bt.courseid = st.courseid and bt.batch = st.batch
+                join tblregulations r on r.courseid = bt.courseid and r.regulation = bt.regulation
+                left join tblsemesters sem on sem.courseid = st.courseid and sem.batch = st.batch where st.rollno = @p0;
+                select sem.semesterid, sem.semestername from tblsemesters sem join tblstudents st on st.courseid = sem.courseid
+                where st.rollno = @p0 and sem.semesterid <= coalesce((select c.semesterid from tblsemesters c
+                    where c.courseid = st.courseid and c.batch = st.batch), 32767) order by sem.semesterid;
+                select sb.* from tblsubjects sb join tblstudents st on st.courseid = sb.courseid and st.branchid = sb.branchid
+                join tblbatches bt on bt.courseid = st.courseid and bt.batch = st.batch
+                where st.rollno = @p0 and sb.regulation = bt.regulation order by sb.semesterid, sb.subjectcode;
+                select eh.* from tblexamheld eh join tblstudents st on st.courseid = eh.courseid and st.batch = eh.batch where st.rollno = @p0;
+                select sb.semesterid, m.subjectid, m.imarks, m.emarks, m.credits, m.result, m.grade, sb.regulation,
+                    make_date(eh.heldyear, eh.heldmonth, 1) as helddate, eh.heldmonth, eh.heldyear, eh.examtype
+                from tblmarks m join tblstudents st on st.studentid = m.studentid join tblsubjects sb on sb.subjectid = m.subjectid
+                left join tblexamheld eh on eh.heldserialno = m.held_serialno where st.rollno = @p0", rollNo);
+            if (ds == null || ds.Tables[0].Rows.Count == 0)
+                return null;
+            s1 = "tblMarks";
+            examMode = Convert.ToChar(ds.Tables[0].Rows[0]["examsystem"]);
+            return ds;
+        }
+
+        public DataTable GetExternalGrades(int courseId, string regulation)
+        {
+            return QueryTable("select gradeid, gradeletter, gradepoints from tblgrades where courseid = @p0 and regulation = @p1 order by gradepoints desc, gradeletter",
+                courseId, regulation);
+        }
+
+        /// <summary>
+        /// Stores a student's marks (mode 'M': internal, external, credits, result) or grades ('G': grade, credits; the
+        /// result follows the grade) of one sitting, found or created from the held month, year and exam type, in the marks
+        /// table; each failure is also recorded as a supplementary attempt.
+        /// </summary>
+        public string SaveStudentMarks(int studentId, int heldMonth, int heldYear, char mode, char examType, string tableName, int[] subjectIds,
+            int[] intMarks, int[] extMarks, string[] credits, string[] grades, string[] results)
+        {
+            if (!string.Equals(tableName, "tblMarks", StringComparison.OrdinalIgnoreCase))
+                return "Unknown marks table " + tableName;
+            if (heldMonth < 1 || heldMonth > 12 || heldYear < 1)
+                return "Please select the held month and year";
+            return Save(exec =>
+            {
+                for (int i = 0; i < subjectIds.Length; i++)
+                {
+                    string result = mode == 'M' ? results[i] : (grades[i] == "F" || grades[i] == "AB" ? "F" : "P");
+                    int credit;
+                    int.TryParse(credits[i], out credit);
+                    object[] sitting = { studentId, subjectIds[i], examType, heldMonth, heldYear };
+                    exec(@"insert into tblexamheld (courseid, batch, semesterid, examtype, heldmonth, heldyear)
+                        select st.courseid, st.batch, sb.semesterid, @p2, @p3, @p4 from tblstudents st, tblsubjects sb
+                        where st.studentid = @p0 and sb.subjectid = @p1 on conflict do nothing", sitting);
+                    const string held = @" from tblstudents st join tblsubjects sb on sb.subjectid = @p1
+                        join tblexamheld eh on eh.courseid = st.courseid and eh.batch = st.batch and eh.semesterid = sb.semesterid
+                            and eh.examtype = @p2 and eh.heldmonth = @p3 and eh.heldyear = @p4
+                        where st.studentid = @p0";
+                    exec(@"insert into tblmarks (studentid, subjectid, semesterid, imarks, emarks, grade, credits, result, held_serialno)
+                        select @p0, sb.subjectid, sb.semesterid, @p5::int, @p6::int, @p7, @p8, @p9, eh.heldserialno" + held + @"
+                        on conflict (studentid, subjectid) do update set imarks = excluded.imarks, emarks = excluded.emarks, grade = excluded.grade,
+                            credits = excluded.credits, result = excluded.result, held_serialno = excluded.held_serialno",
+                        studentId, subjectIds[i], examType, heldMonth, heldYear, mode == 'M' ? (object)intMarks[i] : null,
+                        mode == 'M' ? (object)extMarks[i] : null, mode == 'G' ? grades[i] : null, credit, result);
+                    if (result == "F")
+                        exec("insert into tblsupplymarks (studentid, subjectid, marksobtained, held_serialno) select @p0, @p1, @p5, eh.heldserialno" + held,
+                            studentId, subjectIds[i], examType, heldMonth, heldYear, mode == 'M' ? extMarks[i] : -3);
+                }
+                return "";
+            });
+        }
     }
 }

@@ -147,3 +147,17 @@ insert into tblmarks values
 -- internal max marks: two internal exams, some marks stored for the third semester of Computer Science
 insert into tblexamnames values (1, 'Mid Term I'), (2, 'Mid Term II');
 insert into tblinternalmaxmarks values (101, 1, 20, 8), (101, 2, 20, 8), (102, 1, 25, 10);
+
+-- student supply marks: grades of regulations 13 and 15, and 14A02 with a marks semester (Mathematics I failed)
+-- and a grade semester; 14A03 has no marks yet
+insert into tblgrades (courseid, regulation, gradeletter, gradepoints) values
+  (1, '13', 'O', 10), (1, '13', 'A', 9), (1, '13', 'B', 8), (1, '13', 'C', 7), (1, '13', 'F', 0), (1, '13', 'AB', 0),
+  (1, '15', 'O', 10), (1, '15', 'A', 9), (1, '15', 'B', 8), (1, '15', 'C', 7), (1, '15', 'F', 0), (1, '15', 'AB', 0);
+insert into tblstudents values
+  (16, '14A02', 'Ramya Krishna', 1, 1, 2014, 1, '9000000016', 'OC'), (17, '14A03', 'Sai Teja', 1, 1, 2014, 1, '9000000017', 'BC');
+insert into tblexamheld values (7, 1, 2014, 2, 'R', 5, 2015);
+alter sequence tblexamheld_heldserialno_seq restart with 8;
+insert into tblmarks values
+  (16, 111, 1, 11, 18, null, 0, 'F', 4), (16, 112, 1, 21, 52, null, 3, 'P', 4),
+  (16, 121, 2, null, null, 'A', 4, 'P', 7), (16, 122, 2, null, null, 'B', 4, 'P', 7);
+insert into tblsupplymarks values (16, 111, 18, 4);

@@ -19,22 +19,6 @@ public partial class Examinations_studentsupplymarks : System.Web.UI.Page
     CAPAdminDAL objAdmin;
     #endregion
 
-    #region Properties
-    protected new System.Web.Profile.DefaultProfile Profile
-    {
-        get
-        {
-            return (System.Web.Profile.DefaultProfile)this.Context.Profile;
-        }
-    }
-    protected System.Web.HttpApplication ApplicationInstance
-    {
-        get
-        {
-            return this.Context.ApplicationInstance;
-        }
-    }
-    #endregion
     protected void Page_Load(object sender, EventArgs e)
     {
         Ajax.Utility.RegisterTypeForAjax(typeof(Examinations_studentsupplymarks));
