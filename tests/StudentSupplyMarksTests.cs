@@ -34,7 +34,7 @@ public class StudentSupplyMarksTests
         }));
         Assert.Equal("12/-1/0/F/S-5-2016 21/55/3/P/S-5-2016", Site.Scalar("select string_agg(concat_ws('/', m.imarks, m.emarks, m.credits, m.result, eh.examtype || '-' || eh.heldmonth || '-' || eh.heldyear), ' ' order by m.subjectid) from tblmarks m join tblexamheld eh on eh.heldserialno = m.held_serialno where m.studentid = 17 and m.subjectid in (111, 112)"));
         Assert.Equal(1L, Site.Scalar("select count(*) from tblsupplymarks sp join tblexamheld eh on eh.heldserialno = sp.held_serialno where sp.studentid = 17 and sp.subjectid = 111 and sp.marksobtained = -1 and eh.examtype = 'S'"));
-        Assert.Contains("value='A' name='75'", Call("ShowStudentMarksData", new { rollNo = "14A03" }));
+        Assert.Contains("value='A' name='75'", Call("ShowStudentMarksData", new { rollNo = "09A01" }));
         Assert.Equal("Unknown marks table tblStudents", Call("SaveStudentSupplyMarks", new
         {
             studentId = 17, semesterId = 1, tableName = "tblStudents", arrSubjectId = new[] { 112 }, arrIntMarks = new[] { 1 }, arrExtMarks = new[] { 1 },

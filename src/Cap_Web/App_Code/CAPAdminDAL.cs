@@ -444,5 +444,46 @@ namespace NsCAPDAL
                 return "";
             });
         }
+
+        /// <summary>
+        /// The tables of the exam fee due lists of a course (branch &lt;= 0 and semester &lt; 0: all). 'R': 0 semesters,
+        /// 1 branches, 2 regular students, 3 branch and semester groups with payments, 4 paid roll numbers, 5 fee structure,
+        /// 6 semesters whose exam is set (semid). 'S': 0 semesters with a batch, 1 branches, 2 students with backlogs,
+        /// 3 supply fee calls (slno), 4 payment groups, 5 fee structure, 6 backlog subjects, 7 payments, 8 semesters,
+        /// 9 semesters with a regular fee (semid). strErr is set on a database error.
+        /// </summary>
+        public DataSet GetExamFeeDueList(int courseId, int branchId, int semesterId, char type, ref string strErr)
+        {
+            const string students = @"select st.studentid, st.branchid, sem.semesterid, st.rollno, st.studentname, st.mobilenumber
+                from tblstudents st join tblsemesters sem on sem.courseid = st.courseid and sem.batch = st.batch
+                where st.courseid = @p0 and (@p1 <= 0 or st.branchid = @p1) and (@p2 < 0 or sem.semesterid = @p2)";
+            const string latestCall = @"(select n.branchid, n.semesterid, max(n.slno) as slno from tblexamfeenotifications n
+                join tblbranches b on b.branchid = n.branchid where b.courseid = @p0 and n.examtype = @p3 group by n.branchid, n.semesterid)";
+            string sql = "select semesterid, semestername, batch from tblsemesters where courseid = @p0 and (@p2 < 0 or semesterid = @p2)"
+                + (type == 'S' ? " and batch is not null" : "") + " order by semesterid; "
+                + "select branchid, branchname from tblbranches where courseid = @p0 and (@p1 <= 0 or branchid = @p1) order by branchname; "
+                + students + (type == 'S' ? " and exists (select 1 from tblmarks m where m.studentid = st.studentid and m.result = 'F')" : "") + " order by st.rollno; "
+                + (type == 'S' ? "select l.slno, l.branchid, l.semesterid from " + latestCall + " l; " : "")
+                + "select l.branchid, l.semesterid, count(*) as noofpaid, sum(p.amount) as totalamount from " + latestCall
+                + " l join tblexamfeepayments p on p.refserialno = l.slno group by l.branchid, l.semesterid; ";
+            if (type == 'R')
+                sql += "select st.rollno, p.amount from (" + students + ") st join " + latestCall + @" l on l.branchid = st.branchid and l.semesterid = st.semesterid
+                    join tblexamfeepayments p on p.refserialno = l.slno and p.studentid = st.studentid; ";
+            sql += "select * from tblexamfeestructure where courseid = @p0 and examtype = @p3 order by yeartype, semesterid, branchid, fromno; ";
+            if (type == 'R')
+                sql += @"select distinct h.semesterid as semid from tblexamheld h join tblsemesters sem on sem.courseid = h.courseid
+                    and sem.semesterid = h.semesterid and sem.batch = h.batch where h.courseid = @p0 and h.examtype = 'R'";
+            else
+                sql += @"select m.studentid, m.subjectid, sb.semesterid as semester from tblmarks m join tblsubjects sb on sb.subjectid = m.subjectid
+                    where m.result = 'F' and sb.courseid = @p0;
+                select st.rollno, p.refserialno, p.amount from tblexamfeepayments p join tblexamfeenotifications n on n.slno = p.refserialno
+                    join tblstudents st on st.studentid = p.studentid where n.examtype = 'S' and st.courseid = @p0;
+                select semesterid, semestername from tblsemesters where courseid = @p0 order by semesterid;
+                select distinct semesterid as semid from tblexamfeestructure where courseid = @p0 and examtype = 'R' and semesterid is not null";
+            DataSet ds = Query(sql, courseId, branchId, semesterId, type);
+            if (ds == null)
+                strErr = "Sorry, database error !";
+            return ds;
+        }
     }
 }

@@ -65,6 +65,18 @@ public class General
         return sb.ToString();
     }
 
+    /// <summary>The ids and names of the branches of a table with branchid and branchname columns.</summary>
+    public void GetBranches(DataTable dtBranches, ref int[] branches, ref string[] branchNames)
+    {
+        branches = new int[dtBranches.Rows.Count];
+        branchNames = new string[dtBranches.Rows.Count];
+        for (int i = 0; i < branches.Length; i++)
+        {
+            branches[i] = Convert.ToInt32(dtBranches.Rows[i]["branchid"]);
+            branchNames[i] = dtBranches.Rows[i]["branchname"].ToString();
+        }
+    }
+
     /// <summary>The course's regulations as options, the first one given (value = text = regulation code).</summary>
     public string FillRegulations(int courseId, string firstValue, string firstText)
     {

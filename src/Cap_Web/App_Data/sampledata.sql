@@ -149,15 +149,29 @@ insert into tblexamnames values (1, 'Mid Term I'), (2, 'Mid Term II');
 insert into tblinternalmaxmarks values (101, 1, 20, 8), (101, 2, 20, 8), (102, 1, 25, 10);
 
 -- student supply marks: grades of regulations 13 and 15, and 14A02 with a marks semester (Mathematics I failed)
--- and a grade semester; 14A03 has no marks yet
+-- and a grade semester; 09A01 (passed out, no marks stored) is the one the tests update
 insert into tblgrades (courseid, regulation, gradeletter, gradepoints) values
   (1, '13', 'O', 10), (1, '13', 'A', 9), (1, '13', 'B', 8), (1, '13', 'C', 7), (1, '13', 'F', 0), (1, '13', 'AB', 0),
   (1, '15', 'O', 10), (1, '15', 'A', 9), (1, '15', 'B', 8), (1, '15', 'C', 7), (1, '15', 'F', 0), (1, '15', 'AB', 0);
 insert into tblstudents values
-  (16, '14A02', 'Ramya Krishna', 1, 1, 2014, 1, '9000000016', 'OC'), (17, '14A03', 'Sai Teja', 1, 1, 2014, 1, '9000000017', 'BC');
+  (16, '14A02', 'Ramya Krishna', 1, 1, 2014, 1, '9000000016', 'OC'), (17, '09A01', 'Sai Teja', 1, 1, 2009, 1, '9000000017', 'BC');
 insert into tblexamheld values (7, 1, 2014, 2, 'R', 5, 2015);
 alter sequence tblexamheld_heldserialno_seq restart with 8;
 insert into tblmarks values
   (16, 111, 1, 11, 18, null, 0, 'F', 4), (16, 112, 1, 21, 52, null, 3, 'P', 4),
   (16, 121, 2, null, null, 'A', 4, 'P', 7), (16, 122, 2, null, null, 'B', 4, 'P', 7);
 insert into tblsupplymarks values (16, 111, 18, 4);
+
+-- exam fee dues: the fee structure (per-student rates of the earlier layouts, per-semester regular fees, supply slabs),
+-- regular and supply fee calls, and payments: 15A01 and 15A02 paid the regular fee; 15A01 paid the first semester's
+-- supply fee (150) and part of the second's (100)
+insert into tblexamfeestructure values
+  (1, 'R', 'F', null, null, 0, 0, 0, 0, 0, 600), (1, 'R', 'O', null, null, 0, 0, 0, 0, 0, 700),
+  (1, 'R', null, null, 1, 0, 0, 650, 0, 0, null), (1, 'R', null, null, 3, 0, 0, 750, 0, 0, null),
+  (1, 'R', null, null, 5, 0, 0, 800, 0, 0, null),
+  (1, 'S', 'F', null, null, 0, 0, 150, 0, 4, 500), (1, 'S', 'O', null, null, 0, 0, 200, 0, 4, 700),
+  (1, 'S', null, 1, 1, 1, 2, 300, 0, 0, null), (1, 'S', null, 1, 1, 3, 10, 500, 0, 0, null),
+  (1, 'S', null, 1, 3, 1, 2, 350, 0, 0, null), (1, 'S', null, 1, 3, 3, 10, 600, 0, 0, null);
+insert into tblexamfeenotifications values (1, 1, 3, 'R'), (2, 2, 3, 'R'), (3, 1, 1, 'S'), (4, 1, 2, 'S');
+alter sequence tblexamfeenotifications_slno_seq restart with 5;
+insert into tblexamfeepayments values (1, 1, 750), (2, 1, 750), (1, 3, 150), (1, 4, 100);

@@ -13,6 +13,9 @@ using Newtonsoft.Json;
 using Ajax;
 using System.Security.Cryptography;
 using AmountInWords;
+using System.Data.SqlClient;
+using System.Web.SessionState;
+using System.Data.SqlTypes;
 
 public partial class Examinations_rptexamfeeduelist : System.Web.UI.Page
 {
