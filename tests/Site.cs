@@ -24,6 +24,14 @@ static class Site
         return html;
     }
 
+    /// <summary>POSTs a form (an upload, say) and returns the answer's text.</summary>
+    public static string Post(string path, HttpContent content)
+    {
+        var response = Http.PostAsync(path, content).Result;
+        Assert.True(response.IsSuccessStatusCode, path + " answered " + (int)response.StatusCode);
+        return response.Content.ReadAsStringAsync().Result;
+    }
+
     /// <summary>Calls an Ajax method of the type the page registers, as its proxy script does; returns the answer.</summary>
     public static JsonElement Call(string page, string type, string method, object args)
     {

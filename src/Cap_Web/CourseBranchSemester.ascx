@@ -4,7 +4,7 @@
 <table class="tblMasters" cellpadding="2">
     <tr>
         <td>Course :</td>
-        <td><select id="ucCourse" onchange="ucCourseChange();<%= HttpUtility.HtmlAttributeEncode(CourseMethods) %>"><option value="0">-Select-</option><%= CourseOptions() %></select></td>
+        <td><select id="ucCourse" onchange="ucCourseChange();<%= HttpUtility.HtmlAttributeEncode(CourseMethods) %>"><%= new AjaxGeneral().FillCourses() %></select></td>
         <td>Branch :</td>
         <td><select id="ucBranch" onchange="ucBranchChange();<%= HttpUtility.HtmlAttributeEncode(BranchMethods) %>"><option value="0">-Select-</option></select></td>
         <td>Semester :</td>

@@ -1,8 +1,4 @@
 using System;
-using System.Data;
-using System.Text;
-using System.Web;
-using NsCAPDAL;
 
 /// <summary>
 /// Course, branch, semester and (optionally) section selects. The page sets the script each select runs on change;
@@ -37,13 +33,5 @@ public partial class CourseBranchSemester : System.Web.UI.UserControl
     protected void Page_Load(object sender, EventArgs e)
     {
         Ajax.Utility.RegisterTypeForAjax(typeof(AjaxGeneral));
-    }
-
-    protected string CourseOptions()
-    {
-        StringBuilder sb = new StringBuilder();
-        foreach (DataRow dr in new CAPAdminDAL().GetCourses(false)[0].Rows)
-            sb.Append("<option value='" + dr["courseid"] + "'>" + HttpUtility.HtmlEncode(dr["coursename"].ToString()) + "</option>");
-        return sb.ToString();
     }
 }

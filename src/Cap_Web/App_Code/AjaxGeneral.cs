@@ -6,7 +6,8 @@ using Ajax;
 using NsCAPDAL;
 
 /// <summary>
-/// Ajax methods shared by the pages: the branch, semester and section lists of the CourseBranchSemester control.
+/// Ajax methods shared by the pages: the course, regulation, branch, semester and section lists of the
+/// CourseBranchSemester control and of the pages that fill their own selects.
 /// </summary>
 public class AjaxGeneral
 {
@@ -35,5 +36,19 @@ public class AjaxGeneral
     public string FillSections(int courseId, int branchId)
     {
         return Options(new CAPAdminDAL().GetSections(courseId, branchId), "sectionid", "sectionid", null, "0", "-All-");
+    }
+
+    /// <summary>The course options, "-Select-" (0) first.</summary>
+    [AjaxMethod]
+    public string FillCourses()
+    {
+        return Options(new CAPAdminDAL().GetCourses(false)[0], "courseid", "coursename", null, "0", "-Select-");
+    }
+
+    /// <summary>The course's regulation options, "-Select-" (0) first.</summary>
+    [AjaxMethod]
+    public string FillRegulations(int courseId)
+    {
+        return new General().FillRegulations(courseId, "0", "-Select-");
     }
 }

@@ -485,5 +485,152 @@ namespace NsCAPDAL
                 strErr = "Sorry, database error !";
             return ds;
         }
+
+        /// <summary>The admission batches of a course (courseId &lt;= 0: of every course).</summary>
+        public DataTable GetBatches(int courseId)
+        {
+            return QueryTable("select distinct batch from tblbatches where @p0 <= 0 or courseid = @p0 order by batch", courseId);
+        }
+
+        /// <summary>Table 0: the course's students with their batch (acadamicbatch) and regulation; Table 1: the subjects of the marks semester.</summary>
+        public DataSet GetStudentsToImportUniversityMarks(int courseid, int marksSemester)
+        {
+            return Query(@"select st.rollno, st.studentid, st.courseid, st.branchid, st.batch as acadamicbatch, bt.regulation
+                from tblstudents st join tblbatches bt on bt.courseid = st.courseid and bt.batch = st.batch where st.courseid = @p0;
+                select subjectcode, branchid, regulation, subjectid, totalintmaxmarks, extmaxmarks, totalmaxmarks, totalintpassmarks,
+                    extpassmarks, totalpassmarks, credits
+                from tblsubjects where courseid = @p0 and semesterid = @p1", courseid, marksSemester);
+        }
+
+        /// <summary>The regulation and exam system ('M' marks, 'G' grades) of a batch.</summary>
+        public DataTable GetBatchRegulationAnExamSystem(int courseid, int batch)
+        {
+            return QueryTable(@"select bt.regulation, r.examsystem from tblbatches bt
+                join tblregulations r on r.courseid = bt.courseid and r.regulation = bt.regulation
+                where bt.courseid = @p0 and bt.batch = @p1", courseid, batch);
+        }
+
+        /// <summary>Records the sitting of a batch's semester exam, once.</summary>
+        public string SaveExamHeldMonthYear(int courseid, int batch, int marksSemester, char examtype, int heldMonth, int heldYear)
+        {
+            return Save(exec =>
+            {
+                exec(@"insert into tblexamheld (courseid, batch, semesterid, examtype, heldmonth, heldyear)
+                    values (@p0, @p1, @p2, @p3, @p4, @p5) on conflict do nothing", courseid, batch, marksSemester, examtype, heldMonth, heldYear);
+                return "";
+            });
+        }
+
+        /// <summary>
+        /// For the external marks import of a course, branch and batch: Table 0 students, Table 1 subjects, Table 2 sections,
+        /// Table 3 every marks row of the marks semester (the page's delete removes them all, and the save puts them back),
+        /// Table 4 the batch's sittings of that semester. tableName is the marks table.
+        /// </summary>
+        public DataSet GetExamRegisteredStudents(int courseid, int branchId, int minusOne, int zero, int marksSemester, ref string tableName, int batch, char examSystem)
+        {
+            tableName = "tblMarks";
+            return Query(@"select studentid, rollno, sectionid from tblstudents where courseid = @p0 and branchid = @p1 and batch = @p3 order by rollno;
+                select subjectid, subjectcode, shortform from tblsubjects where courseid = @p0 and branchid = @p1 and semesterid = @p2;
+                select distinct sectionid from tblstudents where courseid = @p0 and branchid = @p1 and batch = @p3;
+                select * from tblmarks where semesterid = @p2;
+                select examtype, heldmonth, heldyear, heldserialno from tblexamheld where courseid = @p0 and batch = @p3 and semesterid = @p2",
+                courseid, branchId, marksSemester, batch);
+        }
+
+        /// <summary>
+        /// Runs the page's delete batch, then stores every marks row and every supplementary failure, in one transaction
+        /// with the marks table locked.
+        /// </summary>
+        public string SaveExternalMarks(DataTable dtMarks, DataTable dtSupply, string tableName, string sql, char examType, int batch)
+        {
+            if (!string.Equals(tableName, "tblMarks", StringComparison.OrdinalIgnoreCase))
+                return "Unknown marks table " + tableName;
+            return Save(exec =>
+            {
+                exec("lock table tblmarks in exclusive mode");
+                RunBatch(exec, sql);
+                foreach (DataRow dr in dtMarks.Rows)
+                {
+                    exec(@"insert into tblmarks (studentid, subjectid, semesterid, imarks, emarks, grade, credits, result, held_serialno)
+                        values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8)", dr["studentid"], dr["subjectid"], dr["semesterid"], dr["imarks"],
+                        dr["emarks"], dr["grade"], dr["credits"], dr["result"], dr["held_serialno"]);
+                }
+                foreach (DataRow dr in dtSupply.Rows)
+                {
+                    exec("insert into tblsupplymarks (studentid, subjectid, marksobtained, held_serialno) values (@p0, @p1, @p2, @p3)",
+                        dr["studentid"], dr["subjectid"], dr["marksobtained"], dr["held_serialno"]);
+                }
+                return "";
+            });
+        }
+
+        /// <summary>
+        /// For the faculty analysis of a course, branch and batch: Table 0 the students and sections, Table 1 their marks of
+        /// the marks semester with the total, Table 2 the subjects (with the batch's regulation), Table 3 the batch's
+        /// regulation, Table 4 its sittings, Table 5 who teaches each subject in each section (sectionname = section id).
+        /// </summary>
+        public DataSet GetExternalMarks(int courseId, int branchId, int marksSemester, int minusOne, bool withFaculty, ref string tableName, int batch)
+        {
+            tableName = "tblMarks";
+            return Query(@"select rollno, studentid, sectionid from tblstudents where courseid = @p0 and branchid = @p1 and batch = @p3;
+                select m.studentid, m.subjectid, m.emarks, greatest(coalesce(m.imarks, 0), 0) + greatest(coalesce(m.emarks, 0), 0) as total,
+                    m.result, m.grade
+                from tblmarks m join tblstudents st on st.studentid = m.studentid
+                where st.courseid = @p0 and st.branchid = @p1 and st.batch = @p3 and m.semesterid = @p2;
+                select sb.subjectid, sb.shortform, sb.regulation from tblsubjects sb
+                join tblbatches bt on bt.courseid = sb.courseid and bt.regulation = sb.regulation and bt.batch = @p3
+                where sb.courseid = @p0 and sb.branchid = @p1 and sb.semesterid = @p2;
+                select regulation from tblbatches where courseid = @p0 and batch = @p3;
+                select heldserialno, examtype, heldmonth, heldyear from tblexamheld where courseid = @p0 and batch = @p3 and semesterid = @p2;
+                select sf.subjectid, sf.sectionid as sectionname, sf.employeeid, e.employeename from tblsubjectfaculty sf
+                join tblemployees e on e.employeeid = sf.employeeid join tblsubjects sb on sb.subjectid = sf.subjectid
+                where sb.courseid = @p0 and sb.branchid = @p1 and sb.semesterid = @p2", courseId, branchId, marksSemester, batch);
+        }
+
+        /// <summary>Stores the faculty analysis rows, replacing those of the same subject and section.</summary>
+        public string SaveFacultyAnalysys(DataTable dtsaveTable, string tableName, int marksSemester, int zero)
+        {
+            if (!string.Equals(tableName, "tblFAnalysis", StringComparison.OrdinalIgnoreCase))
+                return "Unknown analysis table " + tableName;
+            return Save(exec =>
+            {
+                foreach (DataRow dr in dtsaveTable.Rows)
+                {
+                    exec("delete from tblfanalysis where subjectid = @p0 and sectionid = @p1", dr["subjectid"], dr["sectionid"]);
+                    exec(@"insert into tblfanalysis (subjectid, sectionid, semesterid, subjectname, faculty, facultyid, noofreg, noofattend, noofpass,
+                            highmark, minmarks, avgmarks, maxobtainedgrade)
+                        values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12)", dr["subjectid"], dr["sectionid"], dr["semesterid"],
+                        dr["subjectname"], dr["faculty"], dr["facultyid"], dr["noofreg"], dr["noofattend"], dr["noofpass"], dr["highmark"],
+                        dr["minmarks"], dr["avgmarks"], dr["maxobtainedgrade"]);
+                }
+                return "";
+            });
+        }
+
+        /// <summary>The internal exam names (serialno = examnameid).</summary>
+        public DataTable GetExamNames()
+        {
+            return QueryTable("select examnameid as serialno, examname from tblexamnames order by examnameid");
+        }
+
+        /// <summary>
+        /// Stores imported internal marks. The rows carry the subject id in StudentId, the exam id in CourseId, the marks
+        /// (-1 absent) in Batch and the user in UserId; the roll number must be a student of the course and branch.
+        /// </summary>
+        public string ImportPreviousInternalMarks(int courseid, int branchid, int markssemester, short loginUserId, DataTable dstud)
+        {
+            return Save(exec =>
+            {
+                foreach (DataRow dr in dstud.Rows)
+                {
+                    if (exec(@"insert into tblinternalmarks (studentid, subjectid, examid, marks, enteredby)
+                            select studentid, @p0, @p1, @p2, @p3 from tblstudents where rollno = @p4 and courseid = @p5 and branchid = @p6
+                            on conflict (studentid, subjectid, examid) do update set marks = excluded.marks, enteredby = excluded.enteredby",
+                            dr["StudentId"], dr["CourseId"], dr["Batch"], dr["UserId"], dr["RollNo"], courseid, branchid) == 0)
+                        return "Roll number " + dr["RollNo"] + " is not a student of this course and branch";
+                }
+                return "";
+            });
+        }
     }
 }

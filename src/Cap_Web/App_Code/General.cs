@@ -27,6 +27,14 @@ public class General
         return DateTime.UtcNow.AddMinutes(330);
     }
 
+    /// <summary>The OLE DB connection string of an Excel workbook (.xls or .xlsx) whose first row names the columns, read as text.</summary>
+    public static string GetOLEDBConnectionString(string fullPath)
+    {
+        return fullPath.EndsWith(".xlsx", StringComparison.OrdinalIgnoreCase)
+            ? "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + fullPath + ";Extended Properties=\"Excel 12.0 Xml;HDR=YES;IMEX=1\""
+            : "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + fullPath + ";Extended Properties=\"Excel 8.0;HDR=YES;IMEX=1\"";
+    }
+
     /// <summary>A dd/MM/yyyy date (a time may follow) as yyyy-MM-dd, which parses the same under any culture.</summary>
     public static string DateConversion(string date)
     {

@@ -77,3 +77,17 @@ function _onPrintClick() {
     win.close();
     return false;
 }
+
+// Uploads the workbook chosen in the file input to the site's TempPhotos folder; returns its stored name, or null.
+function _uploadWorkbook(inputId) {
+    var input = _getEle(inputId);
+    if (input.files.length == 0) {
+        _showStatusMessage('Please choose the workbook');
+        return null;
+    }
+    var form = new FormData(), request = new XMLHttpRequest();
+    form.append('workbook', input.files[0]);
+    request.open('POST', '../UploadFile.ashx', false);
+    request.send(form);
+    return request.status == 200 ? request.responseText : null;
+}

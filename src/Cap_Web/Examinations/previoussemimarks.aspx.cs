@@ -15,6 +15,7 @@ public partial class Examinations_previoussemimarks : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         Utility.RegisterTypeForAjax(typeof(Examinations_previoussemimarks));
+        Utility.RegisterTypeForAjax(typeof(AjaxGeneral));
         if (!IsPostBack)
         {
             CAPAdminDAL objAdmin = new CAPAdminDAL();

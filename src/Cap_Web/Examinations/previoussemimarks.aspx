@@ -11,6 +11,32 @@
             return;
         }
     </script>
+    <script type="text/javascript">
+        // The import of previous internal marks: the lists fill from the course, the workbook is uploaded, then imported.
+        function _fillCourseLists() {
+            var courseId = _getEle('ddlcourse').value, lists = AjaxGeneral.FillBranchesAndSemesters(courseId).value;
+            _getEle('ddlScheme').innerHTML = AjaxGeneral.FillRegulations(courseId).value;
+            _getEle('ddlBranch').innerHTML = lists[0];
+            _getEle('ddlSemester').innerHTML = lists[1];
+        }
+        function _onImportClick(vertical) {
+            var courseId = _getEle('ddlcourse').value, branchId = _getEle('ddlBranch').value, semesterId = _getEle('ddlSemester').value;
+            var regulation = _getEle('ddlScheme').value, exam = document.querySelector('select[id$=ddlexamtype]').value;
+            if (courseId <= 0 || branchId <= 0 || semesterId < 0 || regulation == '0' || exam == '0')
+                return _showStatusMessage('Please select course, branch, scheme, semester and exam type');
+            var fileName = _uploadWorkbook('fileWorkbook');
+            if (fileName == null) return;
+            var import_ = vertical ? Examinations_previoussemimarks.ImportPreviousMarks_Vertical : Examinations_previoussemimarks.ImportPreviousMarks;
+            import_(courseId, branchId, semesterId, regulation, exam, fileName, _getEle('txtSheet').value, function (response) {
+                if (response.error != null) return _callbackError(response);
+                _getEle('tblReport').innerHTML = response.value == '' ? 'Marks imported' : response.value == 'SE' ? 'Your session has expired, please sign in again' : response.value;
+            });
+        }
+        window.addEventListener('load', function () {
+            _getEle('ddlcourse').innerHTML = AjaxGeneral.FillCourses().value;
+            _getEle('ddlcourse').addEventListener('change', _fillCourseLists);
+        });
+    </script>
     <center>
         <center>
             <br />
@@ -60,6 +86,21 @@
                             </select>
                         </td>
                         <td>
+                        </td>
+                    </tr>
+                    <tr>
+                        <td style="padding-left: 50px">
+                            Branch :
+                        </td>
+                        <td class="alternativeRows">
+                            <select id="ddlBranch" onchange="_clearReport()">
+                            </select>
+                        </td>
+                        <td colspan="9" align="left">
+                            Workbook : <input type="file" id="fileWorkbook" accept=".xls,.xlsx" />
+                            Sheet : <input type="text" id="txtSheet" value="Sheet1" size="10" />
+                            <input type="button" class="buttonStyle" value="Import (a column per subject)" onclick="_onImportClick(false)" />
+                            <input type="button" class="buttonStyle" value="Import (code and marks rows)" onclick="_onImportClick(true)" />
                         </td>
                     </tr>
                     <tr>

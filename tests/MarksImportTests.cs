@@ -1,0 +1,40 @@
+using System.Net.Http;
+using Xunit;
+
+// The imports themselves read workbooks through OLE DB, which Mono lacks (and a failed connection ends the site's
+// process): no test calls them past the checks that come before it.
+public class MarksImportTests
+{
+    [Fact]
+    public void ImportPagesRenderWithTheirLists()
+    {
+        string external = Site.Page("/Examinations/extmarksentryall.aspx");
+        int year = DateTime.UtcNow.AddMinutes(330).Year;
+        Assert.True(external.IndexOf("<option value=\"0\">-Year-</option>") < external.IndexOf("<option value=\"" + year + "\">"));
+        Assert.True(external.IndexOf("<option value=\"2016\">") < external.IndexOf("<option value=\"2009\">"));
+        string previous = Site.Page("/Examinations/previoussemimarks.aspx");
+        Assert.Contains("<option value=\"2\">Mid Term II</option>", previous);
+        Assert.Contains("<option value=\"255\">Final</option>", previous);
+        Assert.Contains("<option value=\"1\">B.Tech</option>", Site.Page("/Examinations/midexams.aspx"));
+    }
+
+    [Fact]
+    public void UploadedWorkbookIsStoredWhereTheImportsReadIt()
+    {
+        var form = new MultipartFormDataContent { { new StringContent("rollno,subject,emarks"), "workbook", "marks.xlsx" } };
+        string name = Site.Post("/UploadFile.ashx", form);
+        Assert.EndsWith(".xlsx", name);
+        Assert.Equal("rollno,subject,emarks", Site.Page("/TempPhotos/" + name));
+    }
+
+    [Fact]
+    public void PreviousMarksImportNeedsASignedInUserAndAWorkbook()
+    {
+        const string Page = "/Examinations/previoussemimarks.aspx";
+        object import = new { courseid = 1, branchid = 1, markssemester = 1, regulation = "13", examid = 1, fileName = "missing.xlsx", sheetName = "Sheet1" };
+        Assert.Equal("SE", Site.Value(Page, "Examinations_previoussemimarks", "ImportPreviousMarks", import));
+        Assert.Equal("Signed in as user 3", Site.Page("/signin.ashx?userId=3"));
+        Assert.Equal("", Site.Value(Page, "Examinations_previoussemimarks", "ImportPreviousMarks", import));
+        Assert.Equal("", Site.Value(Page, "Examinations_previoussemimarks", "ImportPreviousMarks_Vertical", import));
+    }
+}
