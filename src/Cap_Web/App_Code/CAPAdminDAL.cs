@@ -101,7 +101,7 @@ namespace NsCAPDAL
 
         public DataTable GetSubjects(int courseId, int branchId, int semesterId, string regulation = null)
         {
-            return QueryTable(@"select subjectid, subjectcode, subjectname, regulation, shortform, subjecttype, islookup, credits,
+            return QueryTable(@"select subjectid, subjectcode, subjectname, regulation, shortform, subjecttype, credits,
                     totalintmaxmarks, totalintpassmarks, extmaxmarks, extpassmarks, totalmaxmarks, totalpassmarks
                 from tblsubjects
                 where courseid = @p0 and branchid = @p1 and semesterid = @p2 and (@p3 is null or regulation = @p3)
@@ -132,7 +132,7 @@ namespace NsCAPDAL
 
         public DataTable GetRegulations(int courseid)
         {
-            return QueryTable("select regulation, examsystem, regulationtypecode from tblregulations where courseid = @p0 order by regulation", courseid);
+            return QueryTable("select regulation, examsystem from tblregulations where courseid = @p0 order by regulation", courseid);
         }
 
         /// <summary>Table 0: the course's branches; Table 1: its semesters with the batch now in each.</summary>
