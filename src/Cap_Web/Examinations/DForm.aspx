@@ -25,10 +25,7 @@
                 || regulation == null || regulation.value == '0')
                 return;
             Examinations_DForm.GetSubjects(_getEle('ucCourse').value, _getEle('ucBranch').value, _getEle('ucSemester').value,
-                regulation.value, function (response) {
-                    if (response.error == null) _getEle('divSubjects').innerHTML = response.value;
-                    else _callbackError(response);
-                });
+                regulation.value, _showIn('divSubjects'));
         }
         function ClearResult() {
             _getEle('divReport').innerHTML = '';
@@ -43,10 +40,7 @@
             var subject = ddlSubject.options[ddlSubject.selectedIndex];
             var report = blank ? Examinations_DForm.GetStudentIds : Examinations_DForm.GenerateDForm;
             report(ddlSubject.value, ucSelected('ucCourse').text, ucSelected('ucBranch').text, ucSelected('ucSemester').text,
-                subject.text, subject.title, function (response) {
-                    if (response.error == null) _getEle('divReport').innerHTML = response.value;
-                    else _callbackError(response);
-                });
+                subject.text, subject.title, _showIn('divReport'));
         }
     </script>
     <ucl:CourseBranchSemester ID="CourseBranchSemester1" runat="server" />

@@ -4,12 +4,6 @@
 <%@ Register Src="~/CourseBranchSemester.ascx" TagName="CourseBranchSemester" TagPrefix="ucl" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" runat="server">
     <script type="text/javascript">
-        function _showIn(id) {
-            return function (response) {
-                if (response.error == null) _getEle(id).innerHTML = response.value;
-                else _callbackError(response);
-            };
-        }
         // Registration: course, branch and semester give the subjects, a roll number and Save.
         function BettermentOnLoad() {
             _updateups('boxoverlay');

@@ -16,10 +16,7 @@
             _showStatusMessage('');
             var report = 'Show' + (_getEle('radSupply').checked ? 'Supply' : 'Regular') + 'DuesReport' + (_getEle('chkOld').checked ? '_Old' : '');
             Examinations_rptexamfeeduelist[report](_getEle('ucCourse').value, _getEle('ucBranch').value, _getEle('ucSemester').value,
-                ucSelected('ucCourse').text, function (response) {
-                    if (response.error == null) _getEle('divReport').innerHTML = response.value;
-                    else _callbackError(response);
-                });
+                ucSelected('ucCourse').text, _showIn('divReport'));
         }
     </script>
     <ucl:CourseBranchSemester ID="CourseBranchSemester1" runat="server" IsShowSection="false" CourseMethods="_onCancelClick()"

@@ -9,10 +9,7 @@
             clearSubjects();
             if (_getEle('ucCourse').value > 0 && _getEle('ucBranch').value > 0 && _getEle('ucSemester').value >= 0)
                 Examinations_setinternalmaxmarks.ShowSubjectsAndExams(_getEle('ucCourse').value, _getEle('ucBranch').value,
-                    _getEle('ucSemester').value, function (response) {
-                        if (response.error == null) _getEle('divMaxMarks').innerHTML = response.value;
-                        else _callbackError(response);
-                    });
+                    _getEle('ucSemester').value, _showIn('divMaxMarks'));
         }
         function clearSubjects() {
             _getEle('divMaxMarks').innerHTML = '';

@@ -13,11 +13,6 @@ function _selectedText(id) {
     return ele.options[ele.selectedIndex].text;
 }
 
-function _showResult(response) {
-    if (response.error == null) _getEle('divResult').innerHTML = response.value;
-    else _callbackError(response);
-}
-
 // The course lists start with "-Select-"; the class-wise list also offers all courses (0).
 function _onBodyLoad() {
     _updateups('boxoverlay');
@@ -41,7 +36,7 @@ function OnBettermentSaveClick() {
         _showStatusMessage('Please enter Roll Number');
         return;
     }
-    Examinations_backlogs.ShowStudentBacklogs(rollNo, _showResult);
+    Examinations_backlogs.ShowStudentBacklogs(rollNo, _showIn('divResult'));
 }
 
 // Subject-wise: course -> regulation, branch and semester -> subjects -> students.
@@ -64,17 +59,14 @@ function fillSubjects() {
     var courseId = _getCourseSub().value, branchId = _getEle('ddlBranch_Sub').value, semesterId = _getEle('ddlYear_Sub').value;
     var regulation = _getEle('ddlRegulation').value;
     if (courseId > 0 && branchId > 0 && semesterId >= 0 && regulation != '0')
-        Examinations_backlogs.FillSubjects(courseId, branchId, semesterId, regulation, function (response) {
-            if (response.error == null) _getEle('divSubjects').innerHTML = response.value;
-            else _callbackError(response);
-        });
+        Examinations_backlogs.FillSubjects(courseId, branchId, semesterId, regulation, _showIn('divSubjects'));
 }
 
 function getStudens() {
     var subject = _getEle('ddlSubjectList');
     if (subject.value > 0)
         Examinations_backlogs.ShowStudentsByBacklogSubjectwise(subject.value, _selectedText(_getCourseSub().id),
-            _selectedText('ddlBranch_Sub'), _selectedText('ddlYear_Sub'), _selectedText('ddlSubjectList'), _showResult);
+            _selectedText('ddlBranch_Sub'), _selectedText('ddlYear_Sub'), _selectedText('ddlSubjectList'), _showIn('divResult'));
     else
         _onCancelClick();
 }
@@ -85,10 +77,7 @@ function fillSemesters() {
     _onCancelClick();
     var courseId = _getEle('ddlCourseClass').value;
     if (courseId >= 0)
-        Examinations_backlogs.FillSemesters(courseId, function (response) {
-            if (response.error == null) _getEle('divSemesters').innerHTML = response.value;
-            else _callbackError(response);
-        });
+        Examinations_backlogs.FillSemesters(courseId, _showIn('divSemesters'));
 }
 
 function _onShowClick() {
@@ -112,5 +101,5 @@ function _onShowClick() {
         courseNames.push(course.options[c].text);
     }
     Examinations_backlogs.ShowStudentsBacklogs(course.value, _selectedText('ddlCourseClass'), semester.value, semIds, semNames,
-        branchIds, branchNames, courseIds, courseNames, batches, _showResult);
+        branchIds, branchNames, courseIds, courseNames, batches, _showIn('divResult'));
 }

@@ -26,10 +26,7 @@ function _onShowClick() {
     var session = _session();
     _getEle('divreport').innerHTML = '';
     if (session != null)
-        Examinations_externalattendance.ShowStudents(session.room, session.date, session.time, function (response) {
-            if (response.error == null) _getEle('divattendance').innerHTML = response.value;
-            else _callbackError(response);
-        });
+        Examinations_externalattendance.ShowStudents(session.room, session.date, session.time, _showIn('divattendance'));
 }
 
 function _onCancelClick() {
@@ -67,10 +64,7 @@ function _rows(blank) {
 
 function _print(rows) {
     Examinations_externalattendance.PrintDetails(rows.rollNo, rows.attend, rows.setNo, rows.mainAnswer, rows.addnls,
-        _getEle('tdExam').textContent, _getEle('tdSubject').textContent, _getEle('txtdate').value, function (response) {
-            if (response.error == null) _getEle('divreport').innerHTML = response.value;
-            else _callbackError(response);
-        });
+        _getEle('tdExam').textContent, _getEle('tdSubject').textContent, _getEle('txtdate').value, _showIn('divreport'));
 }
 
 // S saves the attendance, P prints the hall-wise sheet.

@@ -37,6 +37,14 @@ function _callbackSuccess(response) {
     }
 }
 
+// An Ajax callback that puts the returned HTML into the element, or shows the error.
+function _showIn(id) {
+    return function (response) {
+        if (response.error == null) _getEle(id).innerHTML = response.value;
+        else _callbackError(response);
+    };
+}
+
 function _callbackError(response) {
     _showStatusMessage(response.error != null ? response.error.Message : 'Request failed');
 }
