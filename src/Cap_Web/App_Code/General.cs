@@ -85,20 +85,26 @@ public class General
         }
     }
 
-    /// <summary>The course's regulations as options, the first one given (value = text = regulation code).</summary>
-    public string FillRegulations(int courseId, string firstValue, string firstText)
+    /// <summary>Options from a table's rows (a title column is optional), after a first option; a null table gives the first only.</summary>
+    public static string Options(DataTable dt, string valueColumn, string textColumn, string titleColumn, string firstValue, string firstText)
     {
         StringBuilder sb = new StringBuilder("<option value='" + HttpUtility.HtmlAttributeEncode(firstValue) + "'>" + HttpUtility.HtmlEncode(firstText) + "</option>");
-        DataTable dt = new CAPAdminDAL().GetRegulations(courseId);
         if (dt != null)
         {
             foreach (DataRow dr in dt.Rows)
             {
-                string regulation = HttpUtility.HtmlEncode(dr["regulation"].ToString());
-                sb.Append("<option value='" + regulation + "'>" + regulation + "</option>");
+                sb.Append("<option value='" + HttpUtility.HtmlAttributeEncode(dr[valueColumn].ToString()) + "'"
+                    + (titleColumn == null ? "" : " title='" + HttpUtility.HtmlAttributeEncode(dr[titleColumn].ToString()) + "'")
+                    + ">" + HttpUtility.HtmlEncode(dr[textColumn].ToString()) + "</option>");
             }
         }
         return sb.ToString();
+    }
+
+    /// <summary>The course's regulations as options, the first one given (value = text = regulation code).</summary>
+    public string FillRegulations(int courseId, string firstValue, string firstText)
+    {
+        return Options(new CAPAdminDAL().GetRegulations(courseId), "regulation", "regulation", null, firstValue, firstText);
     }
 
     /// <summary>The regulation select, id ddlRegulation, that runs onChange when it changes.</summary>
@@ -110,14 +116,8 @@ public class General
 
     static string Select(string id, string onChange, string firstValue, string firstText, DataTable dt, string valueColumn, string textColumn)
     {
-        StringBuilder sb = new StringBuilder("<select id='" + id + "' onchange=\"" + HttpUtility.HtmlAttributeEncode(onChange) + "\">");
-        sb.Append("<option value='" + firstValue + "'>" + firstText + "</option>");
-        if (dt != null)
-        {
-            foreach (DataRow dr in dt.Rows)
-                sb.Append("<option value='" + HttpUtility.HtmlAttributeEncode(dr[valueColumn].ToString()) + "'>" + HttpUtility.HtmlEncode(dr[textColumn].ToString()) + "</option>");
-        }
-        return sb.Append("</select>").ToString();
+        return "<select id='" + id + "' onchange=\"" + HttpUtility.HtmlAttributeEncode(onChange) + "\">"
+            + Options(dt, valueColumn, textColumn, null, firstValue, firstText) + "</select>";
     }
 
     /// <summary>
