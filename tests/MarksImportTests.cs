@@ -37,4 +37,19 @@ public class MarksImportTests
         Assert.Equal("", Site.Value(Page, "Examinations_previoussemimarks", "ImportPreviousMarks", import));
         Assert.Equal("", Site.Value(Page, "Examinations_previoussemimarks", "ImportPreviousMarks_Vertical", import));
     }
+
+    [Fact]
+    public void InternalMarksReportShowsTheStoredMarksOfTheClassOrSection()
+    {
+        string Report(int sectionid) => Site.Value("/Examinations/previoussemimarks.aspx", "Examinations_previoussemimarks", "ShowInternalMarksReport",
+            new { courseid = 1, branchid = 1, semesterid = 1, regulation = "13", examid = 1, sectionid });
+        string all = Report(0);
+        Assert.Contains("B.Tech - Computer Science, Semester 1 Mid Term I", all);
+        Assert.Contains(">M1</td><td class='headcellBorder' align='center'>PHY</td>", all);
+        Assert.Contains(">15A03</td><td class='cellBorder' align='left'>Chaitanya Reddy</td><td class='cellBorder' align='center'>15</td><td class='cellBorder' align='center'>AB</td>", all);
+        Assert.Equal(4, Site.Count(all, "<tr><td class='cellBorder'>"));
+        string section = Report(2);
+        Assert.Contains(">1</td><td class='cellBorder' align='left'>15A04</td>", section);
+        Assert.Equal(1, Site.Count(section, "<tr><td class='cellBorder'>"));
+    }
 }

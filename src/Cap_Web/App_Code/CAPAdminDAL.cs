@@ -614,6 +614,26 @@ namespace NsCAPDAL
         }
 
         /// <summary>
+        /// The stored internal marks of an exam (255 = Final) in the subjects of a semester and regulation, for the students
+        /// of a course and branch (section &lt;= 0: all), in roll-number order, with the course, branch, semester and exam names.
+        /// </summary>
+        public DataTable GetInternalMarksReport(int courseId, int branchId, int semesterId, string regulation, int examId, int sectionId)
+        {
+            return QueryTable(@"select st.rollno, st.studentname, im.subjectid, im.marks, c.coursename, b.branchname, se.semestername,
+                    coalesce(en.examname, 'Final') as examname
+                from tblinternalmarks im
+                join tblstudents st on st.studentid = im.studentid
+                join tblsubjects s on s.subjectid = im.subjectid
+                join tblcourses c on c.courseid = st.courseid
+                join tblbranches b on b.branchid = st.branchid
+                join tblsemesters se on se.courseid = st.courseid and se.semesterid = s.semesterid
+                left join tblexamnames en on en.examnameid = im.examid
+                where st.courseid = @p0 and st.branchid = @p1 and s.semesterid = @p2 and s.regulation = @p3 and im.examid = @p4
+                    and (@p5 <= 0 or st.sectionid = @p5)
+                order by st.rollno", courseId, branchId, semesterId, regulation, examId, sectionId);
+        }
+
+        /// <summary>
         /// Stores imported internal marks. The rows carry the subject id in StudentId, the exam id in CourseId, the marks
         /// (-1 absent) in Batch and the user in UserId; the roll number must be a student of the course and branch.
         /// </summary>

@@ -175,3 +175,8 @@ insert into tblexamfeestructure values
 insert into tblexamfeenotifications values (1, 1, 3, 'R'), (2, 2, 3, 'R'), (3, 1, 1, 'S'), (4, 1, 2, 'S');
 alter sequence tblexamfeenotifications_slno_seq restart with 5;
 insert into tblexamfeepayments values (1, 1, 750), (2, 1, 750), (1, 3, 150), (1, 4, 100);
+
+-- internal marks report: Mid Term I of the first semester (regulation 13), 15A03 absent in Physics; 15A04 is of section 2
+insert into tblinternalmarks values
+  (1, 111, 1, 18, 1), (1, 112, 1, 20, 1), (2, 111, 1, 22, 1), (2, 112, 1, 19, 1),
+  (3, 111, 1, 15, 1), (3, 112, 1, -1, 1), (4, 111, 1, 24, 1), (4, 112, 1, 21, 1);

@@ -12,22 +12,39 @@
         }
     </script>
     <script type="text/javascript">
-        // The import of previous internal marks: the lists fill from the course, the workbook is uploaded, then imported.
+        // The lists fill from the course (sections from the branch); Show reports the stored internal marks; an import uploads the workbook, then imports it.
         function _fillCourseLists() {
             var courseId = _getEle('ddlcourse').value, lists = AjaxGeneral.FillBranchesAndSemesters(courseId).value;
             _getEle('ddlScheme').innerHTML = AjaxGeneral.FillRegulations(courseId).value;
             _getEle('ddlBranch').innerHTML = lists[0];
             _getEle('ddlSemester').innerHTML = lists[1];
+            _fillSections();
         }
-        function _onImportClick(vertical) {
+        function _fillSections() {
+            _getEle('ddlsections').innerHTML = AjaxGeneral.FillSections(_getEle('ddlcourse').value, _getEle('ddlBranch').value).value;
+        }
+        // Course, branch, semester, scheme and exam type as chosen, or null (and a status message) when one is missing.
+        function _selectedClass() {
             var courseId = _getEle('ddlcourse').value, branchId = _getEle('ddlBranch').value, semesterId = _getEle('ddlSemester').value;
             var regulation = _getEle('ddlScheme').value, exam = document.querySelector('select[id$=ddlexamtype]').value;
-            if (courseId <= 0 || branchId <= 0 || semesterId < 0 || regulation == '0' || exam == '0')
-                return _showStatusMessage('Please select course, branch, scheme, semester and exam type');
+            if (courseId <= 0 || branchId <= 0 || semesterId < 0 || regulation == '0' || exam == '0') {
+                _showStatusMessage('Please select course, branch, scheme, semester and exam type');
+                return null;
+            }
+            return [courseId, branchId, semesterId, regulation, exam];
+        }
+        function _showInternalMarksReport() {
+            var c = _selectedClass();
+            if (c != null)
+                Examinations_previoussemimarks.ShowInternalMarksReport(c[0], c[1], c[2], c[3], c[4], _getEle('ddlsections').value, _callbackSuccess);
+        }
+        function _onImportClick(vertical) {
+            var c = _selectedClass();
+            if (c == null) return;
             var fileName = _uploadWorkbook('fileWorkbook');
             if (fileName == null) return;
             var import_ = vertical ? Examinations_previoussemimarks.ImportPreviousMarks_Vertical : Examinations_previoussemimarks.ImportPreviousMarks;
-            import_(courseId, branchId, semesterId, regulation, exam, fileName, _getEle('txtSheet').value, function (response) {
+            import_(c[0], c[1], c[2], c[3], c[4], fileName, _getEle('txtSheet').value, function (response) {
                 if (response.error != null) return _callbackError(response);
                 _getEle('tblReport').innerHTML = response.value == '' ? 'Marks imported' : response.value == 'SE' ? 'Your session has expired, please sign in again' : response.value;
             });
@@ -35,6 +52,7 @@
         window.addEventListener('load', function () {
             _getEle('ddlcourse').innerHTML = AjaxGeneral.FillCourses().value;
             _getEle('ddlcourse').addEventListener('change', _fillCourseLists);
+            _getEle('ddlBranch').addEventListener('change', _fillSections);
         });
     </script>
     <center>

@@ -7,6 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.IO;
+using System.Text;
 using Ajax;
 using NsCAPDAL;
 
@@ -26,6 +27,46 @@ public partial class Examinations_previoussemimarks : System.Web.UI.Page
             ddlexamtype.Items.Add(new ListItem("Final", "255"));
             ddlexamtype.Items.Insert(0, new ListItem("Select", "0"));
         }
+    }
+
+    /// <summary>
+    /// The stored internal marks of a class for an exam (255 = Final): a row per student (section 0 = all), a column per
+    /// subject of the semester and regulation headed by its short form; -1 shows as AB, an empty cell where nothing is stored.
+    /// </summary>
+    [AjaxMethod]
+    public string ShowInternalMarksReport(int courseid, int branchid, int semesterid, string regulation, int examid, int sectionid)
+    {
+        CAPAdminDAL objAdmin = new CAPAdminDAL();
+        DataTable dtMarks = objAdmin.GetInternalMarksReport(courseid, branchid, semesterid, regulation, examid, sectionid);
+        DataTable dtSubjects = objAdmin.GetSubjects(courseid, branchid, semesterid, regulation);
+        if (dtMarks == null || dtSubjects == null)
+            return "<span class='style24'>Sorry, database error !</span>";
+        if (dtMarks.Rows.Count == 0)
+            return "<span class='style24'>No internal marks</span>";
+        DataRow first = dtMarks.Rows[0];
+        StringBuilder sb = new StringBuilder(General.ReportHead(HttpUtility.HtmlEncode(first["coursename"] + " - " + first["branchname"] + ", "
+            + first["semestername"] + " " + first["examname"]) + " INTERNAL MARKS"));
+        sb.Append("<table width='95%' cellspacing='0' cellpadding='2'><tr class='reportHeading2WithBackground'>");
+        sb.Append("<td class='headcellBorder'>Sl.No</td><td class='headcellBorder' align='left'>Roll.No</td><td class='headcellBorder' align='left'>Name</td>");
+        foreach (DataRow drSubject in dtSubjects.Rows)
+            sb.Append("<td class='headcellBorder' align='center'>" + HttpUtility.HtmlEncode(drSubject["shortform"].ToString()) + "</td>");
+        sb.Append("</tr>");
+        int slno = 0;
+        foreach (DataRow drStudent in dtMarks.DefaultView.ToTable(true, "rollno", "studentname").Rows)
+        {
+            string rollno = drStudent["rollno"].ToString();
+            sb.Append("<tr><td class='cellBorder'>" + ++slno + "</td><td class='cellBorder' align='left'>" + HttpUtility.HtmlEncode(rollno)
+                + "</td><td class='cellBorder' align='left'>" + HttpUtility.HtmlEncode(drStudent["studentname"].ToString()) + "</td>");
+            foreach (DataRow drSubject in dtSubjects.Rows)
+            {
+                DataRow[] drMark = dtMarks.Select("rollno='" + rollno + "' and subjectid=" + drSubject["subjectid"]);
+                string mark = drMark.Length == 0 ? "&nbsp;" : Convert.ToInt32(drMark[0]["marks"]) == -1 ? "AB" : drMark[0]["marks"].ToString();
+                sb.Append("<td class='cellBorder' align='center'>" + mark + "</td>");
+            }
+            sb.Append("</tr>");
+        }
+        sb.Append("</table><br/>" + General.AppendUtilityButtons(true, "_clearReport()"));
+        return sb.ToString();
     }
 
     private static string ResolveTempFile(string fileName)
