@@ -52,4 +52,23 @@ public class MarksImportTests
         Assert.Contains(">1</td><td class='cellBorder' align='left'>15A04</td>", section);
         Assert.Equal(1, Site.Count(section, "<tr><td class='cellBorder'>"));
     }
+
+    [Fact]
+    public void InternalMarksReportSaysWhenNothingIsStoredAndLeavesAMissingMarkEmpty()
+    {
+        string Final() => Site.Value("/Examinations/previoussemimarks.aspx", "Examinations_previoussemimarks", "ShowInternalMarksReport",
+            new { courseid = 1, branchid = 1, semesterid = 1, regulation = "13", examid = 255, sectionid = 0 });
+        Assert.Equal("<span class='style24'>No internal marks</span>", Final());
+        Site.Scalar("insert into tblinternalmarks values (5, 111, 255, 17, 1)");
+        try
+        {
+            string report = Final();
+            Assert.Contains("B.Tech - Computer Science, Semester 1 Final INTERNAL MARKS", report);
+            Assert.Contains(">15A05</td><td class='cellBorder' align='left'>Eswar Prasad</td><td class='cellBorder' align='center'>17</td><td class='cellBorder' align='center'>&nbsp;</td></tr>", report);
+        }
+        finally
+        {
+            Site.Scalar("delete from tblinternalmarks where examid = 255");
+        }
+    }
 }
