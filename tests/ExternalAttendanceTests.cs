@@ -18,6 +18,16 @@ public class ExternalAttendanceTests
         Assert.Contains("<td name='2'>2</td><td><input type='checkbox' checked='checked'  onclick='_onCBClick(this)'></td><td>15B01</td>", html);
         Assert.Equal("<span class='style24'>Seating plan not generated to this room on selected date & time !</span>",
             Call("ShowStudents", new { roomNo = "R102", strDate = "25/11/2016", strTime = "10:00" }));
+
+        Site.Scalar("update tblsubjects set subjectname = 'Signals & Systems' where subjectname = 'Signals and Systems'");
+        try
+        {
+            Assert.Contains("id='tdSubject'>Computer Organization, Signals &amp; Systems</td>", Call("ShowStudents", new { roomNo = "R102", strDate = "25/11/2016", strTime = "14:00" }));
+        }
+        finally
+        {
+            Site.Scalar("update tblsubjects set subjectname = 'Signals and Systems' where subjectname = 'Signals & Systems'");
+        }
     }
 
     [Fact]

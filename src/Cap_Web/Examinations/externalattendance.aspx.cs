@@ -60,8 +60,8 @@ public partial class Examinations_externalattendance : System.Web.UI.Page
             if (tblSeatingPlan.Rows.Count > 0)
             {
                 strData.Append("<table width='95%' class='popupTable' cellspacing='0' cellpadding='2'>");
-                strData.Append("<tr><td align='right' style='width:45%'>Name Of Exam:&nbsp;</td><td align='left' id='tdExam'>" + nameOfExam + "</td></tr>");
-                strData.Append("<tr><td align='right'>Subject:&nbsp;</td><td align='left' id='tdSubject'>" + subjectName + "</td></tr>");
+                strData.Append("<tr><td align='right' style='width:45%'>Name Of Exam:&nbsp;</td><td align='left' id='tdExam'>" + HttpUtility.HtmlEncode(nameOfExam) + "</td></tr>");
+                strData.Append("<tr><td align='right'>Subject:&nbsp;</td><td align='left' id='tdSubject'>" + HttpUtility.HtmlEncode(subjectName) + "</td></tr>");
                 strData.Append("</table><br/>");
 
                 strData.Append("<table width='95%' class='popupTable' cellspacing='0' cellpadding='2' id='tblStudents'>");
@@ -82,7 +82,7 @@ public partial class Examinations_externalattendance : System.Web.UI.Page
                     strData.Append("<td>");
                     strData.Append("<input type='checkbox' " + (attComment ? "checked='checked'" : "") + "  onclick='_onCBClick(this)'>");
                     strData.Append("</td>");
-                    strData.Append("<td>" + dr["RollNo"].ToString() + "</td>");
+                    strData.Append("<td>" + HttpUtility.HtmlEncode(dr["RollNo"].ToString()) + "</td>");
                     strData.Append("<td><input type='text' style='width:50px' " + (attComment ? "" : "disabled='disabled'") + " onkeypress='validate(event)' value='" + dr["MainAnswerBookSNo"].ToString() + "'/></td>");
                     strData.Append("<td>" + dr["SetNo"].ToString() + "</td>");
                     strData.Append("<td><input type='text' style='width:50px' " + (attComment ? "" : "disabled='disabled'") + " onkeypress='validate(event)' value='" + dr["NoOfAddnls"].ToString() + "'/></td>");

@@ -54,7 +54,7 @@ function _rows(blank) {
         rows.serialNo.push(parseInt(table[i].getAttribute('name'), 10));
         rows.sequenceNo.push(parseInt(cells[0].getAttribute('name'), 10));
         rows.attend.push(blank || cells[1].getElementsByTagName('input')[0].checked);
-        rows.rollNo.push(cells[2].innerHTML);
+        rows.rollNo.push(cells[2].textContent);
         rows.setNo.push(parseInt(cells[4].innerHTML, 10) || 0);
         rows.mainAnswer.push(blank ? 0 : _number(cells[3].getElementsByTagName('input')[0]));
         rows.addnls.push(blank ? 0 : _number(cells[5].getElementsByTagName('input')[0]));
