@@ -8,7 +8,7 @@ public class LabAwardListTests
     static object Report(int reportType) => new
     {
         semesterName = "Semester 3", courseId = 1, branchId = 1, semesterId = 3, course = "B.Tech", branch = "Computer Science",
-        labName = "Data Structures Lab", subjectId = 106, examDate = "01/12/2016", reportType, branchCode = "CS", section = 0
+        labName = "Data Structures & Algorithms Lab", subjectId = 106, examDate = "01/12/2016", reportType, branchCode = "CS", section = 0
     };
 
     [Fact]
@@ -20,6 +20,7 @@ public class LabAwardListTests
 
         string html = Site.Value(Page, Type, "ShowReport", Report(1));
         Assert.Contains("Name of Examination : <u>Semester 3, B.Tech Regular Nov - 2016</u>", html);
+        Assert.Contains("Name of Laboratory : <u>Data Structures &amp; Algorithms Lab</u>", html);
         Assert.Contains("<tr><td>1</td><td>14A01</td>", html);
         Assert.Contains("<tr><td>2</td><td>15A01</td>", html);
         Assert.Contains("<tr><td>8</td><td>15A07</td>", html);

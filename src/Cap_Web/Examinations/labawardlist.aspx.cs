@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Text;
+using System.Web;
 
 using NsCAPDAL;
 
@@ -50,13 +51,13 @@ public partial class labawardlist : System.Web.UI.Page
 
                 sb.Append("<td style='width:10%'>Date</td><td>");
                 sb.Append("<input type='text' id='txtDate' name='txtDate' style='width: 30%' value='" + General.ConvertUTCTimeToIndianTime().ToString("dd/MM/yyyy") + "'/>" +
-                     " <a href='javascript:void(0)' onclick='OnDateClick();'><img name='popcal' align='absMiddle' src='../DateTime/calbtn.gif' width='20' height='20' border='0' alt=' id='IMG3' /></a>");
+                     " <a href='javascript:void(0)' onclick='OnDateClick();'><img name='popcal' align='absMiddle' src='../DateTime/calbtn.gif' width='20' height='20' border='0' alt='' id='IMG3' /></a>");
 
                 sb.Append("</td></tr><tr><td>&nbsp;</td></tr>");
                 sb.Append("<tr><td colspan='4' align='center'><input type='radio' onclick='OnRadioClick(1)' id='rad1' name='rad' checked='checked' style='border:0'/>Award List&nbsp;");
                 sb.Append("<input type='radio' id='rad2' name='rad' style='border:0' onclick='OnRadioClick(2)' />Attendance");
                 sb.Append("&nbsp;&nbsp;<input type='button' id='btnReport' class='buttonStyle' value='Report' onclick='OnReportClick(this)'/></td></tr>");
-                sb.Append("<table>");
+                sb.Append("</table>");
             }
         }
         else
@@ -90,10 +91,10 @@ public partial class labawardlist : System.Web.UI.Page
             if (reportType == 1)
             {
                 sb.Append("<center><table width='85%' cellspacing='10' cellpadding='0' border='0' style='font-family:Verdana;font-size:12px'>");
-                sb.Append("<tr align='left'><td>Name of Examination : <u>" + semesterName + ", " + course + " " + regularOrSupply + " " + monthYear + "</u></td></tr>");
-                sb.Append("<tr align='left'><td>Branch : <u>" + branch + "</u>    Regulations : <u>OR / NR / RR</u></td></tr>");
-                sb.Append("<tr align='left'><td>Name of Laboratory : <u>" + labName + "</u></td></tr>");
-                sb.Append("<tr align='left'><td>Date of Lab. Examination : <u>" + examDate + "</u>&nbsp;&nbsp;Maxmimum Marks : </td></tr>");
+                sb.Append("<tr align='left'><td>Name of Examination : <u>" + HttpUtility.HtmlEncode(semesterName) + ", " + HttpUtility.HtmlEncode(course) + " " + regularOrSupply + " " + monthYear + "</u></td></tr>");
+                sb.Append("<tr align='left'><td>Branch : <u>" + HttpUtility.HtmlEncode(branch) + "</u>    Regulations : <u>OR / NR / RR</u></td></tr>");
+                sb.Append("<tr align='left'><td>Name of Laboratory : <u>" + HttpUtility.HtmlEncode(labName) + "</u></td></tr>");
+                sb.Append("<tr align='left'><td>Date of Lab. Examination : <u>" + HttpUtility.HtmlEncode(examDate) + "</u>&nbsp;&nbsp;Maxmimum Marks : </td></tr>");
                 sb.Append("<tr align='left'><td>Name of Examiner-1 :</td></tr>");
                 sb.Append("<tr align='left'><td>Name of Examiner-2 :</td></tr>");
                 sb.Append("<tr><td>&nbsp;</td></tr>");
@@ -102,7 +103,7 @@ public partial class labawardlist : System.Web.UI.Page
                 sb.Append("<tr align='left'><td style='font-name:arial;font-size:11'>&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;[3] The award list(s), in duplicate, must be submitted to the Chief Superintendent of the <br>&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;Examinations along with “statement of attendance” in two sealed covers </td></tr>");
                 sb.Append("</table>");
 
-                sb.Append("<br/><br/><table width='85%' cellspacing='0' cellpadding='10' border='1' bordercolor='black' style='border-collapse:collapse' ");
+                sb.Append("<br/><br/><table width='85%' cellspacing='0' cellpadding='10' border='1' bordercolor='black' style='border-collapse:collapse'>");
                 sb.Append("<tr style='font-family:arial;font-size:12px'><td style='width:10%'>Sl.No.</td><td style='width:25%'>Hall Ticket Number of the student</td><td style='width:15%'>Marks in figures");
                 sb.Append("<td colspan='2'>");
                 sb.Append("<table width='100%' cellspacing='0' cellpadding='0' border='0'><tr><td colspan='2'>Marks awarded (in words)</td></tr>");
@@ -131,10 +132,10 @@ public partial class labawardlist : System.Web.UI.Page
             else if (reportType == 2)
             {
                 sb.Append("<center><table width='85%' style='font-family:Verdana;font-size:12px' cellspacing='10' cellpadding='0' border='0'>");
-                sb.Append("<tr align='left'><td>Name of Exam : <u>" + semesterName + ", " + course + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;</u>Regulations : OR / NR / RR</td></tr>");
-                sb.Append("<tr align='left'><td>Branch : <u>" + branch + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;</u>Branch Code : " + branchCode + " </td></tr>");
-                sb.Append("<tr align='left'><td>Name of Laboratory : <u>" + labName + "</u></td></tr>");
-                sb.Append("<tr align='left'><td>Date[s] of Exam : <u>" + examDate + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;</u></td></tr>");
+                sb.Append("<tr align='left'><td>Name of Exam : <u>" + HttpUtility.HtmlEncode(semesterName) + ", " + HttpUtility.HtmlEncode(course) + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;</u>Regulations : OR / NR / RR</td></tr>");
+                sb.Append("<tr align='left'><td>Branch : <u>" + HttpUtility.HtmlEncode(branch) + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;</u>Branch Code : " + HttpUtility.HtmlEncode(branchCode) + " </td></tr>");
+                sb.Append("<tr align='left'><td>Name of Laboratory : <u>" + HttpUtility.HtmlEncode(labName) + "</u></td></tr>");
+                sb.Append("<tr align='left'><td>Date[s] of Exam : <u>" + HttpUtility.HtmlEncode(examDate) + "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;</u></td></tr>");
                 sb.Append("<tr align='left'><td><hr /></td></tr>");
                 sb.Append("<tr align='left'><td>Hall Ticket Numbers of candidates registered :</td></tr>");
                 sb.Append("<tr><td>&nbsp;</td></tr>");
