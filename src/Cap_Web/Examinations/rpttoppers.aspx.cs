@@ -83,7 +83,7 @@ public partial class Examinations_rpttoppers : System.Web.UI.Page
                             }
                             else
                             {
-                                DataTable tblcaste = dvToppers.ToTable(true, "caste");
+                                DataTable tblcaste = new DataView(tblToppers, "branchid=" + arrbranchid[i], "", DataViewRowState.CurrentRows).ToTable(true, "caste");
                                 DataRow[] drcastes = tblcaste.Select("", "caste");
                                 foreach (DataRow drcaste in drcastes)
                                 {
@@ -125,8 +125,8 @@ public partial class Examinations_rpttoppers : System.Web.UI.Page
             }
             strData.Append("<tr>");
             strData.Append("<td class='cellBorder'>" + count + "</td>");
-            strData.Append("<td class='cellBorder' align='left'>" + dr["rollno"].ToString() + "</td>");
-            strData.Append("<td class='cellBorder' align='left'>" + dr["studentname"].ToString() + "</td>");
+            strData.Append("<td class='cellBorder' align='left'>" + HttpUtility.HtmlEncode(dr["rollno"].ToString()) + "</td>");
+            strData.Append("<td class='cellBorder' align='left'>" + HttpUtility.HtmlEncode(dr["studentname"].ToString()) + "</td>");
             strData.Append("<td class='cellBorder' align='center'>" + dr["obtainedpercent"].ToString() + "</td>");
 
             strData.Append("</tr>");
