@@ -87,13 +87,13 @@ public partial class Examinations_studentsupplymarks : System.Web.UI.Page
                 sb.Append("<input type='hidden' id='hdnstudentid' value='" + drStudent["studentid"].ToString() + "'/>");
                 sb.Append("<table width='75%' class='popupTable' cellpadding='2' cellspacing='0' id='tblStudent' name='" + s1 + "'>");
                 sb.Append("<tr><td align='right' style='width:35%'>Roll.No&nbsp;:&nbsp;</td><td align='left'>" + HttpUtility.HtmlEncode(rollNo) + "</td></tr>");
-                sb.Append("<tr><td align='right'>Student Name&nbsp;:&nbsp;</td><td align='left'>" + drStudent["StudentName"].ToString() + "</td></tr>");
+                sb.Append("<tr><td align='right'>Student Name&nbsp;:&nbsp;</td><td align='left'>" + HttpUtility.HtmlEncode(drStudent["StudentName"].ToString()) + "</td></tr>");
 
                 if (drStudent["Branch"].ToString() != string.Empty)
                 {
-                    sb.Append("<tr><td align='right'>Branch&nbsp;:&nbsp;</td><td align='left'>" + drStudent["Branch"].ToString() + "</td></tr>");
+                    sb.Append("<tr><td align='right'>Branch&nbsp;:&nbsp;</td><td align='left'>" + HttpUtility.HtmlEncode(drStudent["Branch"].ToString()) + "</td></tr>");
                 }
-                sb.Append("<tr><td align='right'>Semester&nbsp;:&nbsp;</td><td align='left'>" + drStudent["Semester"].ToString() + "</td></tr>");
+                sb.Append("<tr><td align='right'>Semester&nbsp;:&nbsp;</td><td align='left'>" + HttpUtility.HtmlEncode(drStudent["Semester"].ToString()) + "</td></tr>");
                 sb.Append("</table>");
                 sb.Append("<br/><div id='divMarks' name='" + examMode + "'>");
                 sb.Append("<ul>");
@@ -205,7 +205,7 @@ public partial class Examinations_studentsupplymarks : System.Web.UI.Page
                                 sb.Append("<td align='center' nowrap='nowrap' name='" + examType + "'><b>Exam Type</b>&nbsp;:" + sbExamType.ToString() + "</td>");
                                 sb.Append("<td align='right' >");
                                 sb.Append("<input type='button' value='Update " + drSem["SemesterName"].ToString() + " Marks' class='newbuttonStyle' onclick='onSaveStudentMarksClick(" + drSem["SemesterId"].ToString() + "," + drStudent["StudentId"].ToString() + ")'/>");
-                                sb.Append("<input type='button' value='Add New' class='newbuttonStyle' onclick=\"onAddNewEntryClick(" + courseid + "," + branchid + "," + drSem["semesterid"].ToString() + ",'" + reg + "','" + examMode + "')\"");
+                                sb.Append("<input type='button' value='Add New' class='newbuttonStyle' onclick=\"onAddNewEntryClick(" + courseid + "," + branchid + "," + drSem["semesterid"].ToString() + ",'" + reg + "','" + examMode + "')\"/>");
                                 sb.Append("</td>");
                                 sb.Append("</tr>");
                             }
@@ -266,7 +266,7 @@ public partial class Examinations_studentsupplymarks : System.Web.UI.Page
                                 sb.Append("<td align='center' nowrap='nowrap' name='" + examType + "'><b>Exam Type</b>:&nbsp;" + sbExamType.ToString() + "</td>");
                                 sb.Append("<td align='right'>");
                                 sb.Append("<input type='button' value='Update " + drSem["SemesterName"].ToString() + " Grades' class='newbuttonStyle' onclick='onSaveStudentGradesClick(" + drSem["SemesterId"].ToString() + "," + drStudent["StudentId"].ToString() + ")'/>&nbsp;");
-                                sb.Append("<input type='button' value='Add New' class='newbuttonStyle' onclick=\"onAddNewEntryClick(" + courseid + "," + branchid + "," + drSem["semesterid"].ToString() + ",'" + reg + "','" + examMode + "')\"");
+                                sb.Append("<input type='button' value='Add New' class='newbuttonStyle' onclick=\"onAddNewEntryClick(" + courseid + "," + branchid + "," + drSem["semesterid"].ToString() + ",'" + reg + "','" + examMode + "')\"/>");
                                 sb.Append("</td>");
                                 sb.Append("</tr>");
                             }
@@ -281,7 +281,7 @@ public partial class Examinations_studentsupplymarks : System.Web.UI.Page
                         sb.Append("Regulation:" + sbReg.ToString());
                         sb.Append("</td>");
                         sb.Append("<td align='left'>");
-                        sb.Append("<input type='button' value='Add New' class='newbuttonStyle' onclick=\"onAddNewEntryClick(" + courseid + "," + branchid + "," + drSem["semesterid"].ToString() + ",'-','-')\"");
+                        sb.Append("<input type='button' value='Add New' class='newbuttonStyle' onclick=\"onAddNewEntryClick(" + courseid + "," + branchid + "," + drSem["semesterid"].ToString() + ",'-','-')\"/>");
                         sb.Append("</td>");
                         sb.Append("</tr>");
                         sb.Append("</table>");
