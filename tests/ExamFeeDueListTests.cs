@@ -49,6 +49,17 @@ public class ExamFeeDueListTests
         Assert.Contains("15A01</td><td class='cellBorder' align='left'>Anil Kumar</td><td class='cellBorder' align='left'>9000000001&nbsp;</td><td class='cellBorder'>1</td><td class='cellBorder' align='right'>300.00</td><td class='cellBorder' align='right'>150.00</td>", html);
         Assert.Contains("14A01</td><td class='cellBorder' align='left'>Indira Priya</td><td class='cellBorder' align='left'>9000000009&nbsp;</td><td class='cellBorder'>1</td><td class='cellBorder' align='right'>300.00</td><td class='cellBorder' align='right'>00.00</td><td class='cellBorder'>1</td><td class='cellBorder' align='right'>350.00</td>", html);
         Assert.DoesNotContain("15A02", html);
+
+        // A semester of the header without a regular fee keeps its three columns, empty.
+        Site.Scalar("update tblexamfeestructure set semesterid = 2 where examtype = 'R' and semesterid = 1");
+        try
+        {
+            Assert.Contains("9000000009&nbsp;</td><td class='cellBorder'>&nbsp;</td><td class='cellBorder'>&nbsp;</td><td class='cellBorder'>&nbsp;</td><td class='cellBorder'>1</td><td class='cellBorder' align='right'>350.00</td>", Report("ShowSupplyDuesReport"));
+        }
+        finally
+        {
+            Site.Scalar("update tblexamfeestructure set semesterid = 1 where examtype = 'R' and semesterid = 2");
+        }
     }
 
     [Fact]

@@ -515,8 +515,8 @@ public partial class Examinations_rptexamfeeduelist : System.Web.UI.Page
                             int semId = Convert.ToInt16(dr["SemesterId"]);
 
                             // A semester with no fee-structure row shows a prompt to set the exam
-                            // month and year in place of students. It is written once for every
-                            // branch.
+                            // month and year in place of students. It is written once, under the
+                            // first branch.
                             DataRow[] semRows = dtFeesStructure.Select("semid=" + semId);
                             if (semRows.Length > 0)
                             {
@@ -578,7 +578,7 @@ public partial class Examinations_rptexamfeeduelist : System.Web.UI.Page
                                     sb.Append("<tr class='reportHeading2WithBackground'><td colspan='4' align='right'>Total</td><td align='right'>" + grouptotal.ToString("#.00") + "</td></tr>");
                                 }
                             }
-                            else
+                            else if (i == 0)
                             {
                                 sb.Append("<tr class='reportHeading2WithBackground' align='left'><td colspan='5' align='left'>Set exam month/year to " + dr["semestername"].ToString() + "</td></tr>");
                             }
@@ -688,8 +688,8 @@ public partial class Examinations_rptexamfeeduelist : System.Web.UI.Page
                             if (semesterCount > 1)
                             {
                                 // The span covers all header columns: 4 fixed columns, plus 3 for
-                                // each semester, plus 3. For example, 2 semesters give 4+6+3 = 13.
-                                sbHtml.Append("<td class='headcellBorder' colspan='" + Convert.ToString((4 + (semesterCount * 3) + 3)) + "' align='left' >");
+                                // each semester, plus the 2 totals. For example, 2 semesters give 4+6+2 = 12.
+                                sbHtml.Append("<td class='headcellBorder' colspan='" + Convert.ToString((4 + (semesterCount * 3) + 2)) + "' align='left' >");
                             }
                             else
                             {
@@ -717,8 +717,8 @@ public partial class Examinations_rptexamfeeduelist : System.Web.UI.Page
                             sb1.Append("<td class='cellBorder' align='left'>" + HttpUtility.HtmlEncode(dr["mobilenumber"].ToString()) + "&nbsp;</td>");
                             foreach (DataRow drSemester in dtStudents.Rows)
                             {
-                                // Semesters with no regular-fee row add no cells at all, even
-                                // though their header columns are still written.
+                                // Semesters with no regular-fee row get three empty cells, so
+                                // the later semesters stay under their header columns.
                                 DataRow[] drFeeSem = dtRegularFee.Select("semid=" + drSemester["semesterid"].ToString());
                                 if (drFeeSem.Length > 0)
                                 {
@@ -779,6 +779,10 @@ public partial class Examinations_rptexamfeeduelist : System.Web.UI.Page
                                         sb1.Append("<td class='cellBorder'>&nbsp;</td>");
                                     }
                                 }
+                                else
+                                {
+                                    sb1.Append("<td class='cellBorder'>&nbsp;</td><td class='cellBorder'>&nbsp;</td><td class='cellBorder'>&nbsp;</td>");
+                                }
                             }
 
                             // These filler cells keep the row the same width as the header. The
@@ -794,10 +798,9 @@ public partial class Examinations_rptexamfeeduelist : System.Web.UI.Page
                             if (paymentAvail)
                             {
                                 sbHtml.Append(sb1.ToString());
+                                // Only listed students are numbered.
+                                counter++;
                             }
-                            // The counter still increases for students who are not shown, so the
-                            // serial numbers can skip values.
-                            counter++;
                         }
                     }
                 }
