@@ -117,10 +117,7 @@ public partial class Examinations_extmarksentryall : System.Web.UI.Page
                             dt.Columns.Add("extpassmarks", typeof(short));
                             dt.Columns.Add("totalmaxmarks", typeof(short));
                             dt.Columns.Add("totalpassmarks", typeof(short));
-                            if (marksOrGrades == 'G')
-                            {
-                                dt.Columns.Add("credits", typeof(byte));
-                            }
+                            dt.Columns.Add("credits", typeof(byte));
 
                             int rowNo = 1;
                             bool isDataValid = true;
