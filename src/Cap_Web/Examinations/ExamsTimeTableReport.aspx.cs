@@ -166,7 +166,6 @@ public partial class ExamsTimeTableReport : System.Web.UI.Page
 
                         }
 
-                        sbString.Append("</td>");
                     }
 
                     sbString.Append("</tr>");
@@ -202,7 +201,7 @@ public partial class ExamsTimeTableReport : System.Web.UI.Page
                     }
 
 
-                    sbString.Append("<td class='cellBorder' style='width:" + width + "%'>" + HttpUtility.HtmlEncode(SubjectCode) + "</td>");
+                    sbString.Append("<td class='cellBorder' style='width:" + (100d / drSessions.Length) + "%'>" + HttpUtility.HtmlEncode(SubjectCode) + "</td>");
 
                 }
 
@@ -233,7 +232,7 @@ public partial class ExamsTimeTableReport : System.Web.UI.Page
         sbString.Append("</tr>");
     }
     sbString.Append("</table>");
-sbString.Append("</div><center>");
+sbString.Append("</div></center>");
     sbString.Append("<br>" + General.AppendUtilityButtons(true, "_clearReport()"));
 }
                 else
