@@ -183,7 +183,7 @@ public partial class Examinations_backlogs : System.Web.UI.Page
                         DataTable dtstu = ds.Tables[0], dtsup = ds.Tables[1];
                         if (dtsup.Rows.Count > 0)
                         {
-                            sbresult.Append("<tr><td align='left' class='cellBorder' colspan='" + Convert.ToString(3 + (arrSemId.Length * 3)) + "'><b>" + arrbranchname[i] + "(" + arrbatch[f] + ")</b></td></tr>");
+                            sbresult.Append("<tr><td align='left' class='cellBorder' colspan='" + Convert.ToString(4 + (arrSemId.Length * 2)) + "'><b>" + arrbranchname[i] + "(" + arrbatch[f] + ")</b></td></tr>");
 
                             #region Students
                             int count = 1;
@@ -230,7 +230,7 @@ public partial class Examinations_backlogs : System.Web.UI.Page
                         }
                         else
                         {
-                            sbresult.Append("<tr><td align='left' class='cellBorder' colspan='" + Convert.ToString(3 + (arrSemId.Length * 3)) + "'><b>" + arrbranchname[i] + "(" + arrbatch[f] + "): No data found</b></td></tr>");
+                            sbresult.Append("<tr><td align='left' class='cellBorder' colspan='" + Convert.ToString(4 + (arrSemId.Length * 2)) + "'><b>" + arrbranchname[i] + "(" + arrbatch[f] + "): No data found</b></td></tr>");
                         }
                     }
                     else
@@ -319,7 +319,7 @@ public partial class Examinations_backlogs : System.Web.UI.Page
                             DataTable dtstu = dsstud.Tables[0], dtsup = dsstud.Tables[1];
                             if (dtsup.Rows.Count > 0)
                             {
-                                sbresult.Append("<tr><td align='left' class='cellBorder' colspan='" + Convert.ToString(3 + (dtsem.Rows.Count * 3)) + "'><b>" + drb["branchname"].ToString() + "(" + batchs[bitx] + ")</b></td></tr>");
+                                sbresult.Append("<tr><td align='left' class='cellBorder' colspan='" + Convert.ToString(3 + (dtsem.Rows.Count * 2)) + "'><b>" + drb["branchname"].ToString() + "(" + batchs[bitx] + ")</b></td></tr>");
 
                                 #region Students
                                 int count = 1;
@@ -360,7 +360,7 @@ public partial class Examinations_backlogs : System.Web.UI.Page
                             }
                             else
                             {
-                                sbresult.Append("<tr><td align='left' class='cellBorder' colspan='" + Convert.ToString(3 + (dtsem.Rows.Count * 3)) + "'><b>" + drb["branchname"].ToString() + "(" + batchs[bitx] + "): No data found</b></td></tr>");
+                                sbresult.Append("<tr><td align='left' class='cellBorder' colspan='" + Convert.ToString(3 + (dtsem.Rows.Count * 2)) + "'><b>" + drb["branchname"].ToString() + "(" + batchs[bitx] + "): No data found</b></td></tr>");
                             }
                         }
                         else
