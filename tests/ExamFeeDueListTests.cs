@@ -51,15 +51,8 @@ public class ExamFeeDueListTests
         Assert.DoesNotContain("15A02", html);
 
         // A semester of the header without a regular fee keeps its three columns, empty.
-        Site.Scalar("update tblexamfeestructure set semesterid = 2 where examtype = 'R' and semesterid = 1");
-        try
-        {
-            Assert.Contains("9000000009&nbsp;</td><td class='cellBorder'>&nbsp;</td><td class='cellBorder'>&nbsp;</td><td class='cellBorder'>&nbsp;</td><td class='cellBorder'>1</td><td class='cellBorder' align='right'>350.00</td>", Report("ShowSupplyDuesReport"));
-        }
-        finally
-        {
-            Site.Scalar("update tblexamfeestructure set semesterid = 1 where examtype = 'R' and semesterid = 2");
-        }
+        Site.WithChange("update tblexamfeestructure set semesterid = 2 where examtype = 'R' and semesterid = 1", "update tblexamfeestructure set semesterid = 1 where examtype = 'R' and semesterid = 2",
+            () => Assert.Contains("9000000009&nbsp;</td><td class='cellBorder'>&nbsp;</td><td class='cellBorder'>&nbsp;</td><td class='cellBorder'>&nbsp;</td><td class='cellBorder'>1</td><td class='cellBorder' align='right'>350.00</td>", Report("ShowSupplyDuesReport")));
     }
 
     [Fact]

@@ -19,15 +19,8 @@ public class ExternalAttendanceTests
         Assert.Equal("<span class='style24'>Seating plan not generated to this room on selected date & time !</span>",
             Call("ShowStudents", new { roomNo = "R102", strDate = "25/11/2016", strTime = "10:00" }));
 
-        Site.Scalar("update tblsubjects set subjectname = 'Signals & Systems' where subjectname = 'Signals and Systems'");
-        try
-        {
-            Assert.Contains("id='tdSubject'>Computer Organization, Signals &amp; Systems</td>", Call("ShowStudents", new { roomNo = "R102", strDate = "25/11/2016", strTime = "14:00" }));
-        }
-        finally
-        {
-            Site.Scalar("update tblsubjects set subjectname = 'Signals and Systems' where subjectname = 'Signals & Systems'");
-        }
+        Site.WithChange("update tblsubjects set subjectname = 'Signals & Systems' where subjectname = 'Signals and Systems'", "update tblsubjects set subjectname = 'Signals and Systems' where subjectname = 'Signals & Systems'",
+            () => Assert.Contains("id='tdSubject'>Computer Organization, Signals &amp; Systems</td>", Call("ShowStudents", new { roomNo = "R102", strDate = "25/11/2016", strTime = "14:00" })));
     }
 
     [Fact]

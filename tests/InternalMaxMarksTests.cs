@@ -32,14 +32,7 @@ public class InternalMaxMarksTests
     [Fact]
     public void NoInternalExamsSaysSo()
     {
-        Site.Scalar("alter table tblexamnames rename to tblexamnames_kept; create table tblexamnames (like tblexamnames_kept)");
-        try
-        {
-            Assert.Contains("No internal exams, Please set Internals=>Exam Types", Site.Value(Page, Type, "ShowSubjectsAndExams", Cse3));
-        }
-        finally
-        {
-            Site.Scalar("drop table tblexamnames; alter table tblexamnames_kept rename to tblexamnames");
-        }
+        Site.WithChange("alter table tblexamnames rename to tblexamnames_kept; create table tblexamnames (like tblexamnames_kept)", "drop table tblexamnames; alter table tblexamnames_kept rename to tblexamnames",
+            () => Assert.Contains("No internal exams, Please set Internals=>Exam Types", Site.Value(Page, Type, "ShowSubjectsAndExams", Cse3)));
     }
 }

@@ -59,16 +59,11 @@ public class MarksImportTests
         string Final() => Site.Value("/Examinations/previoussemimarks.aspx", "Examinations_previoussemimarks", "ShowInternalMarksReport",
             new { courseid = 1, branchid = 1, semesterid = 1, regulation = "13", examid = 255, sectionid = 0 });
         Assert.Equal("<span class='style24'>No internal marks</span>", Final());
-        Site.Scalar("insert into tblinternalmarks values (5, 111, 255, 17, 1)");
-        try
+        Site.WithChange("insert into tblinternalmarks values (5, 111, 255, 17, 1)", "delete from tblinternalmarks where examid = 255", () =>
         {
             string report = Final();
             Assert.Contains("B.Tech - Computer Science, Semester 1 Final INTERNAL MARKS", report);
             Assert.Contains(">15A05</td><td class='cellBorder' align='left'>Eswar Prasad</td><td class='cellBorder' align='center'>17</td><td class='cellBorder' align='center'>&nbsp;</td></tr>", report);
-        }
-        finally
-        {
-            Site.Scalar("delete from tblinternalmarks where examid = 255");
-        }
+        });
     }
 }

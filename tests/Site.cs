@@ -57,5 +57,19 @@ static class Site
         return new NpgsqlCommand(sql, conn).ExecuteScalar();
     }
 
+    /// <summary>Runs the checks with the change made in the database, and undoes the change after them.</summary>
+    public static void WithChange(string change, string undo, Action checks)
+    {
+        Scalar(change);
+        try
+        {
+            checks();
+        }
+        finally
+        {
+            Scalar(undo);
+        }
+    }
+
     public static int Count(string text, string part) => Regex.Matches(text, Regex.Escape(part)).Count;
 }

@@ -22,15 +22,8 @@ public class StudentSupplyMarksTests
         Assert.Contains("<td align='left' id='tdregulation3'>Regulation:<select><option value='-'>-Select Regulation-<option value='09' name='M'>09</option>", html);
         Assert.Equal("<span class='style24'>Sorry, database error/Invalid roll.no</span>", Call("ShowStudentMarksData", new { rollNo = "99X99" }));
 
-        Site.Scalar("update tblstudents set studentname = 'Ramya D''Souza' where rollno = '14A02'");
-        try
-        {
-            Assert.Contains("Student Name&nbsp;:&nbsp;</td><td align='left'>Ramya D&#39;Souza</td>", Call("ShowStudentMarksData", new { rollNo = "14A02" }));
-        }
-        finally
-        {
-            Site.Scalar("update tblstudents set studentname = 'Ramya Krishna' where rollno = '14A02'");
-        }
+        Site.WithChange("update tblstudents set studentname = 'Ramya D''Souza' where rollno = '14A02'", "update tblstudents set studentname = 'Ramya Krishna' where rollno = '14A02'",
+            () => Assert.Contains("Student Name&nbsp;:&nbsp;</td><td align='left'>Ramya D&#39;Souza</td>", Call("ShowStudentMarksData", new { rollNo = "14A02" })));
     }
 
     [Fact]

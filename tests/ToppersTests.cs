@@ -23,15 +23,8 @@ public class ToppersTests
         Assert.Contains("<option value=\"" + DateTime.UtcNow.AddMinutes(330).Year + "\">", Site.Page(Page));
         Assert.Equal("1 24A02 92.00\n2 24B01 87.00\n3 24A01 83.50", Rows(Toppers(2024, false, false, 3)));
 
-        Site.Scalar("update tblstudents set studentname = 'Kiran D''Souza' where rollno = '24A02'");
-        try
-        {
-            Assert.Contains("24A02</td><td class='cellBorder' align='left'>Kiran D&#39;Souza</td>", Toppers(2024, false, false, 1));
-        }
-        finally
-        {
-            Site.Scalar("update tblstudents set studentname = 'Kiran Kumar' where rollno = '24A02'");
-        }
+        Site.WithChange("update tblstudents set studentname = 'Kiran D''Souza' where rollno = '24A02'", "update tblstudents set studentname = 'Kiran Kumar' where rollno = '24A02'",
+            () => Assert.Contains("24A02</td><td class='cellBorder' align='left'>Kiran D&#39;Souza</td>", Toppers(2024, false, false, 1)));
     }
 
     [Fact]
