@@ -52,11 +52,10 @@ public partial class ExamsTimeTableReport : System.Web.UI.Page
     public string FillExams(int courseId, int semesterId)
     {
         StringBuilder sbString = new StringBuilder();
-        DataSet dsExams = new DataSet();
 
         dalExams = new CAPAdminDAL();
 
-        dsExams = dalExams.GetInternalExams(courseId, semesterId);
+        DataSet dsExams = dalExams.GetInternalExams(courseId, semesterId);
 
         if (dsExams != null && dsExams.Tables[0] != null)
         {
@@ -82,9 +81,8 @@ public partial class ExamsTimeTableReport : System.Web.UI.Page
         sbString.Append("<select id='ddlBatch' onchange='_clearReport()'><option value='0'>-Select Semester-</option>");
         if (courseId > 0)
         {
-            DataTable dtSemester = new DataTable();
             dalExams = new CAPAdminDAL();
-            dtSemester = dalExams.GetBatchAndSemester(courseId, true);
+            DataTable dtSemester = dalExams.GetBatchAndSemester(courseId, true);
             if (dtSemester != null)
             {
 
@@ -187,21 +185,21 @@ public partial class ExamsTimeTableReport : System.Web.UI.Page
 
                                 for (int session = 0; session < drSessions.Length; session++)
                                 {
-                                    string SubjectCode = "";
+                                    string SubjectName = "";
 
                     DataRow[] Subjects = dtBranches.Select("SerialNo=" + drSessions[session]["SerialNo"].ToString() + " And Branch='" + dr["Branch"].ToString() + "'");
 
                     if (Subjects.Length > 0)
                     {
-                        SubjectCode = Subjects[0]["SubjectName"].ToString();
+                        SubjectName = Subjects[0]["SubjectName"].ToString();
                     }
                     else
                     {
-                        SubjectCode = "-";
+                        SubjectName = "-";
                     }
 
 
-                    sbString.Append("<td class='cellBorder' style='width:" + (100d / drSessions.Length) + "%'>" + HttpUtility.HtmlEncode(SubjectCode) + "</td>");
+                    sbString.Append("<td class='cellBorder' style='width:" + (100d / drSessions.Length) + "%'>" + HttpUtility.HtmlEncode(SubjectName) + "</td>");
 
                 }
 
@@ -254,8 +252,7 @@ sbString.Append("</div></center>");
     public string ShowRegulations(int courseId)
     {
         General objgeneral=new General();
-        string Options = objgeneral.FillRegulations(courseId,"0","-Select-");
-        return Options.ToString();
+        return objgeneral.FillRegulations(courseId,"0","-Select-");
     }
 
     #endregion
