@@ -74,18 +74,18 @@ public partial class Examinations_externalattendance : System.Web.UI.Page
                 {
                     strData.Append("<tr name='" + dr["serialno"].ToString() + "'>");
                     strData.Append("<td name='" + dr["SequenceNo"].ToString() + "'>" + count + "</td>");
-                    bool attComment = true;
+                    bool isAttended = true;
                     if (dr["IsAttend"] != DBNull.Value)
                     {
-                        attComment = Convert.ToBoolean(dr["IsAttend"]);
+                        isAttended = Convert.ToBoolean(dr["IsAttend"]);
                     }
                     strData.Append("<td>");
-                    strData.Append("<input type='checkbox' " + (attComment ? "checked='checked'" : "") + "  onclick='_onCBClick(this)'>");
+                    strData.Append("<input type='checkbox' " + (isAttended ? "checked='checked'" : "") + "  onclick='_onCBClick(this)'>");
                     strData.Append("</td>");
                     strData.Append("<td>" + HttpUtility.HtmlEncode(dr["RollNo"].ToString()) + "</td>");
-                    strData.Append("<td><input type='text' style='width:50px' " + (attComment ? "" : "disabled='disabled'") + " onkeypress='validate(event)' value='" + dr["MainAnswerBookSNo"].ToString() + "'/></td>");
+                    strData.Append("<td><input type='text' style='width:50px' " + (isAttended ? "" : "disabled='disabled'") + " onkeypress='validate(event)' value='" + dr["MainAnswerBookSNo"].ToString() + "'/></td>");
                     strData.Append("<td>" + dr["SetNo"].ToString() + "</td>");
-                    strData.Append("<td><input type='text' style='width:50px' " + (attComment ? "" : "disabled='disabled'") + " onkeypress='validate(event)' value='" + dr["NoOfAddnls"].ToString() + "'/></td>");
+                    strData.Append("<td><input type='text' style='width:50px' " + (isAttended ? "" : "disabled='disabled'") + " onkeypress='validate(event)' value='" + dr["NoOfAddnls"].ToString() + "'/></td>");
                     strData.Append("</tr>");
                     count++;
                 }
@@ -110,7 +110,6 @@ public partial class Examinations_externalattendance : System.Web.UI.Page
     [AjaxMethod]
     public string SaveDetails(int[] arrserialNo, int[] arrSequenceNo, bool[] arrattendStatus, int[] arrmainAnswerSlno, int[] arrAddnls)
     {
-        string strError = string.Empty;
         StringBuilder strQuery = new StringBuilder();
 
         for (int i = 0; i < arrSequenceNo.Length; i++)
@@ -125,8 +124,7 @@ public partial class Examinations_externalattendance : System.Web.UI.Page
             }
         }
         objAdmin = new CAPAdminDAL();
-        strError = objAdmin.SaveSeatingPlanDetails(strQuery.ToString());
-        return strError;
+        return objAdmin.SaveSeatingPlanDetails(strQuery.ToString());
     }
 
     [AjaxMethod]
@@ -176,7 +174,7 @@ public partial class Examinations_externalattendance : System.Web.UI.Page
         strData.Append("<tr><td colspan='2'>");
         strData.Append("<div style='width:33%;float:left' class='cellBorder' >No.Alloted:&nbsp;" + count + "</div>");
         strData.Append("<div style='width:33%;float:left' class='cellBorder'>No.Absent:&nbsp;" + absentCount + "</div>");
-        strData.Append("<div style='width:33%;float:left' class='cellBorder'>No.Present:&nbsp;" + Convert.ToString(count - absentCount) + "</div>");
+        strData.Append("<div style='width:33%;float:left' class='cellBorder'>No.Present:&nbsp;" + (count - absentCount) + "</div>");
         strData.Append("</td></tr>");
         strData.Append("<tr><td colspan='2' align='left'>Note: Absentees are rounded in RED ink</td></tr>");
         strData.Append("<tr><td colspan='2' style='height:30px'>&nbsp;</td></tr>");
