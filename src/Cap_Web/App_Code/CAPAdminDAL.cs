@@ -370,9 +370,9 @@ namespace NsCAPDAL
         /// A student's record, or null for an unknown roll number. Table 0: the student (studentid, courseid, branchid,
         /// studentname, branch, semester); Table 1: the course's semesters up to the current one; Table 2: the subjects of the
         /// student's regulation; Table 3: the batch's exam sittings; Table 4: the marks with their subject's regulation and
-        /// sitting (helddate, heldmonth, heldyear, examtype). s1 is the marks table's name, examMode the regulation's system.
+        /// sitting (helddate, heldmonth, heldyear, examtype). tableName is the marks table's name, examMode the regulation's system.
         /// </summary>
-        public DataSet ShowStudentPastPerformance(string rollNo, ref string s1, ref char examMode)
+        public DataSet ShowStudentPastPerformance(string rollNo, ref string tableName, ref char examMode)
         {
             DataSet ds = Query(@"select st.studentid, st.courseid, st.branchid, st.studentname, b.branchname as branch,
                     coalesce(sem.semestername, '-') as semester, r.examsystem
@@ -393,7 +393,7 @@ namespace NsCAPDAL
                 left join tblexamheld eh on eh.heldserialno = m.held_serialno where st.rollno = @p0", rollNo);
             if (ds == null || ds.Tables[0].Rows.Count == 0)
                 return null;
-            s1 = "tblMarks";
+            tableName = "tblMarks";
             examMode = Convert.ToChar(ds.Tables[0].Rows[0]["examsystem"]);
             return ds;
         }

@@ -28,10 +28,10 @@ public partial class Examinations_studentsupplymarks : System.Web.UI.Page
     public string ShowStudentMarksData(string rollNo)
     {
         StringBuilder sb = new StringBuilder();
-        string s1 = string.Empty;
+        string tableName = string.Empty;
         objAdmin = new CAPAdminDAL();
         char examMode = 'M';
-        DataSet ds = objAdmin.ShowStudentPastPerformance(rollNo, ref s1, ref examMode);
+        DataSet ds = objAdmin.ShowStudentPastPerformance(rollNo, ref tableName, ref examMode);
         if (ds != null && ds.Tables.Count >= 5)
         {
             DataTable dtStudent = ds.Tables[0];
@@ -85,7 +85,7 @@ public partial class Examinations_studentsupplymarks : System.Web.UI.Page
                 }
                 sbReg.Append("</select>");
                 sb.Append("<input type='hidden' id='hdnstudentid' value='" + drStudent["studentid"].ToString() + "'/>");
-                sb.Append("<table width='75%' class='popupTable' cellpadding='2' cellspacing='0' id='tblStudent' name='" + s1 + "'>");
+                sb.Append("<table width='75%' class='popupTable' cellpadding='2' cellspacing='0' id='tblStudent' name='" + tableName + "'>");
                 sb.Append("<tr><td align='right' style='width:35%'>Roll.No&nbsp;:&nbsp;</td><td align='left'>" + HttpUtility.HtmlEncode(rollNo) + "</td></tr>");
                 sb.Append("<tr><td align='right'>Student Name&nbsp;:&nbsp;</td><td align='left'>" + HttpUtility.HtmlEncode(drStudent["StudentName"].ToString()) + "</td></tr>");
 
@@ -301,24 +301,19 @@ public partial class Examinations_studentsupplymarks : System.Web.UI.Page
     [Ajax.AjaxMethod()]
     public string SaveStudentSupplyMarks(int studentId, int semesterId, string tableName, int[] arrSubjectId, int[] arrIntMarks, int[] arrExtMarks, string[] arrCredits, string[] arrShortName, int heldMonth, int heldYear, string[] arrresult, string academicbatchsystem, string examtype)
     {
-        string s = string.Empty;
         objAdmin = new CAPAdminDAL();
-        s = objAdmin.SaveStudentMarks(studentId, heldMonth, heldYear, 'M', char.Parse(examtype), tableName, arrSubjectId, arrIntMarks, arrExtMarks, arrCredits, null, arrresult);
-        return s;
+        return objAdmin.SaveStudentMarks(studentId, heldMonth, heldYear, 'M', char.Parse(examtype), tableName, arrSubjectId, arrIntMarks, arrExtMarks, arrCredits, null, arrresult);
     }
 
     [Ajax.AjaxMethod()]
     public string SaveStudentSupplyGrades(int studentId, int semesterId, string tableName, int[] arrSubjectId, string[] arrshortname, string[] arrGrades, string[] arrCredits, int[] arrgradeid, int heldMonth, int heldYear, string examtype)
     {
-        string s = string.Empty;
         objAdmin = new CAPAdminDAL();
-        s = objAdmin.SaveStudentMarks(studentId, heldMonth, heldYear, 'G', char.Parse(examtype), tableName, arrSubjectId, null, null, arrCredits, arrGrades, null);
-        return s;
+        return objAdmin.SaveStudentMarks(studentId, heldMonth, heldYear, 'G', char.Parse(examtype), tableName, arrSubjectId, null, null, arrCredits, arrGrades, null);
     }
     [Ajax.AjaxMethod()]
     public string GetRegulationSubjects(int courseid, int branchid, int semesterid, string regulation)
     {
-        General objGen = new General();
         objAdmin = new CAPAdminDAL();
 
         return JsonConvert.SerializeObject(objAdmin.GetSubjects(courseid, branchid, semesterid, regulation), Formatting.Indented);
