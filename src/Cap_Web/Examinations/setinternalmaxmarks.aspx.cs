@@ -87,7 +87,6 @@ public partial class Examinations_setinternalmaxmarks : System.Web.UI.Page
     [Ajax.AjaxMethod()]
     public string SaveMaxMarks(int branchid, int semesterid, int[] arrsubjectid, int[] arrexamid, string[] arrmarks)
     {
-        string retmsg = string.Empty;
         //Creating max marks datatable.
         DataTable dtMaxMarks = new DataTable();
         dtMaxMarks.Columns.Add("subjectid", typeof(Int16));
@@ -112,7 +111,6 @@ public partial class Examinations_setinternalmaxmarks : System.Web.UI.Page
             }
         }
         objdal = new CAPAdminDAL();
-        retmsg = objdal.SaveSemesterInternalMaxMarks(branchid, semesterid, dtMaxMarks);
-        return retmsg;
+        return objdal.SaveSemesterInternalMaxMarks(branchid, semesterid, dtMaxMarks);
     }
 }
