@@ -211,7 +211,7 @@ public partial class Examinations_extmarksentryall : System.Web.UI.Page
                                 // exam. It is 0 when no rows resolved.
                                 object oMaximumbatch = dtFilteredStudents.Compute("max(batch)", string.Empty);
                                 int maxBatch = (oMaximumbatch != null
-                                    && oMaximumbatch != DBNull.Value) ? Convert.ToInt16(oMaximumbatch) : Convert.ToInt16(0);
+                                    && oMaximumbatch != DBNull.Value) ? Convert.ToInt16(oMaximumbatch) : 0;
 
                                 foreach (DataRow drrStudent in drrStudents)
                                 {
@@ -614,8 +614,6 @@ public partial class Examinations_extmarksentryall : System.Web.UI.Page
 
                 foreach (DataRow drr in dtMarks.Rows)
                 {
-                    string rollno = drr["RollNo"].ToString();
-
                     DataRow[] drrResults = dtResults.Select("StudentId='" + drr["StudentId"].ToString() + "'");
 
                     foreach (DataRow drrResult in drrResults)
@@ -672,7 +670,7 @@ public partial class Examinations_extmarksentryall : System.Web.UI.Page
                                 + " and subjectid=" + subjectid);
                             if (ob != null && ob != DBNull.Value)
                             {
-                                drrsave["avgmarks"] = Convert.ToDouble(ob) / Convert.ToDouble(drrAttend.Length);
+                                drrsave["avgmarks"] = Convert.ToDouble(ob) / drrAttend.Length;
                             }
 
                             DataRow[] drrPass = dtResults.Select("EMarks Is Not Null And result='P' And SectionId=" + sectionid
@@ -754,7 +752,7 @@ public partial class Examinations_extmarksentryall : System.Web.UI.Page
                 DataTable dtGrades = objAdmin.GetExternalGrades(courseId, regulation);
                 // Grades with positive grade points are sorted from best to worst, so the first
                 // entry is the top grade.
-                DataRow[] drrfailGrades = dtGrades.Select("gradepoints>0", "gradepoints desc");
+                DataRow[] drrPassGrades = dtGrades.Select("gradepoints>0", "gradepoints desc");
 
                 DataTable dtsaveTable = new DataTable();
                 dtsaveTable.Columns.Add("SemesterId", typeof(byte));
@@ -775,8 +773,6 @@ public partial class Examinations_extmarksentryall : System.Web.UI.Page
 
                 foreach (DataRow drr in dtMarks.Rows)
                 {
-                    string rollno = drr["RollNo"].ToString();
-
                     DataRow[] drrResults = dtResults.Select("StudentId='" + drr["StudentId"].ToString() + "'");
 
                     foreach (DataRow drrResult in drrResults)
@@ -827,7 +823,7 @@ public partial class Examinations_extmarksentryall : System.Web.UI.Page
                             drrsave["NoOfPass"] = drrPass.Length;
 
                             // HighMark here is a count of students with the top grade, not a mark.
-                            DataRow[] drrGradeCount = dtResults.Select("grade='" + drrfailGrades[0]["gradeletter"].ToString() + "'" +
+                            DataRow[] drrGradeCount = dtResults.Select("grade='" + drrPassGrades[0]["gradeletter"].ToString() + "'" +
                                 "  And SectionId=" + sectionid
                                 + " And SubjectId=" + subjectid);
                             drrsave["HighMark"] = drrGradeCount.Length;
@@ -838,7 +834,7 @@ public partial class Examinations_extmarksentryall : System.Web.UI.Page
                             // The most frequent passing grade is kept. Because the comparison is
                             // strict and the grades are ordered best first, a tie keeps the better
                             // grade. It stays empty when no one holds any of these grades.
-                            foreach (DataRow drrGrade in drrfailGrades)
+                            foreach (DataRow drrGrade in drrPassGrades)
                             {
                                 if (drrGrade["gradeletter"].ToString().ToUpper() != "F")
                                 {
