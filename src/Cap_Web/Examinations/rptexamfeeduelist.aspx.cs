@@ -76,8 +76,8 @@ public partial class Examinations_rptexamfeeduelist : System.Web.UI.Page
                 int[] branches = null;
                 string[] branchNames = null;
 
-                General g1 = new General();
-                g1.GetBranches(dtBranches, ref branches, ref branchNames);
+                General objGeneral = new General();
+                objGeneral.GetBranches(dtBranches, ref branches, ref branchNames);
                 double grandTotal = 0;
                 sb.Append("<center><div id='tblReport' style='background-color:White'>");
                 sb.Append("<table width='98%' border='1' style='border-collapse:collapse'>");
@@ -200,11 +200,11 @@ public partial class Examinations_rptexamfeeduelist : System.Web.UI.Page
                 DataTable dtFeesStructure = ds.Tables[5];
                 DataTable dtPaidList = ds.Tables[7];
                 DataTable dtSubjectList = ds.Tables[6];
-                DataTable dtNoOfStudents = ds.Tables[8];
+                DataTable dtSemesters = ds.Tables[8];
 
                 double[] regularAmount = new double[2];
                 double[] incrementAmount = new double[2];
-                int[] aboveAmount = new int[2];
+                int[] aboveSubjects = new int[2];
                 double[] aboveSubjectAmount = new double[2];
                 // The fee rows are read once for the whole report. A missing 'F' or 'O' row leaves
                 // that slot at 0, so those semesters come out as zero payable.
@@ -213,7 +213,7 @@ public partial class Examinations_rptexamfeeduelist : System.Web.UI.Page
                 {
                     regularAmount[0] = Convert.ToDouble(feeRows[0]["TotalAmount"]);
                     incrementAmount[0] = Convert.ToDouble(feeRows[0]["IncrementAmount"]);
-                    aboveAmount[0] = Convert.ToInt16(feeRows[0]["AboveSubjects"]);
+                    aboveSubjects[0] = Convert.ToInt16(feeRows[0]["AboveSubjects"]);
                     aboveSubjectAmount[0] = Convert.ToDouble(feeRows[0]["AboveSubjectsAmount"]);
                 }
                 feeRows = dtFeesStructure.Select("YearType='O'");
@@ -221,15 +221,15 @@ public partial class Examinations_rptexamfeeduelist : System.Web.UI.Page
                 {
                     regularAmount[1] = Convert.ToDouble(feeRows[0]["TotalAmount"]);
                     incrementAmount[1] = Convert.ToDouble(feeRows[0]["IncrementAmount"]);
-                    aboveAmount[1] = Convert.ToInt16(feeRows[0]["AboveSubjects"]);
+                    aboveSubjects[1] = Convert.ToInt16(feeRows[0]["AboveSubjects"]);
                     aboveSubjectAmount[1] = Convert.ToDouble(feeRows[0]["AboveSubjectsAmount"]);
                 }
 
                 int[] branches = null;
                 string[] branchNames = null;
 
-                General g1 = new General();
-                g1.GetBranches(dtBranches, ref branches, ref branchNames);
+                General objGeneral = new General();
+                objGeneral.GetBranches(dtBranches, ref branches, ref branchNames);
                 sbHtml.Append("<center><div id='tblReport' style='background-color:White;width:1000px;overflow-x:scroll'>");
                 sbHtml.Append("<table width='98%' border='1' style='border-collapse:collapse'>");
                 sbHtml.Append("<tr><td>" + General.ReportHead(HttpUtility.HtmlEncode(course) + " SUPPLY EXAM FEE DUE LIST") + "</td></tr>");
@@ -244,9 +244,9 @@ public partial class Examinations_rptexamfeeduelist : System.Web.UI.Page
                     int semId = Convert.ToInt16(dr["SemesterId"]);
                     int batch = Convert.ToInt16(dr["Batch"]);
                     // Only semesters before the current one can have supply subjects, so
-                    // dtNoOfStudents is filtered to SemesterId below semId. With no earlier
+                    // dtSemesters is filtered to SemesterId below semId. With no earlier
                     // semester, the whole block for this student row is skipped.
-                    DataRow[] drSems = dtNoOfStudents.Select("SemesterId<" + semId);
+                    DataRow[] drSems = dtSemesters.Select("SemesterId<" + semId);
                     if (drSems.Length > 0)
                     {
                         // One supply code per branch per earlier semester. The second dimension is
@@ -352,7 +352,7 @@ public partial class Examinations_rptexamfeeduelist : System.Web.UI.Page
                                                 if (semester < 2)
                                                 {
                                                     tAmount = regularAmount[0];
-                                                    if (iSubjects >= aboveAmount[0])
+                                                    if (iSubjects >= aboveSubjects[0])
                                                     {
                                                         tAmount = aboveSubjectAmount[0];
                                                     }
@@ -361,7 +361,7 @@ public partial class Examinations_rptexamfeeduelist : System.Web.UI.Page
                                                         // Below the subject threshold the fee is the
                                                         // per-subject rate times the subject count. For
                                                         // example, a rate of 500 with 3 subjects gives 500 +
-                                                        // 500*2 = 1500. At or above aboveAmount the flat
+                                                        // 500*2 = 1500. At or above aboveSubjects the flat
                                                         // aboveSubjectAmount replaces it.
                                                         tAmount += (tAmount * (iSubjects - 1));
                                                     }
@@ -369,7 +369,7 @@ public partial class Examinations_rptexamfeeduelist : System.Web.UI.Page
                                                 else
                                                 {
                                                     tAmount = regularAmount[1];
-                                                    if (iSubjects >= aboveAmount[1])
+                                                    if (iSubjects >= aboveSubjects[1])
                                                     {
                                                         tAmount = aboveSubjectAmount[1];
                                                     }
@@ -491,8 +491,8 @@ public partial class Examinations_rptexamfeeduelist : System.Web.UI.Page
                 int[] branches = null;
                 string[] branchNames = null;
 
-                General g1 = new General();
-                g1.GetBranches(dtBranches, ref branches, ref branchNames);
+                General objGeneral = new General();
+                objGeneral.GetBranches(dtBranches, ref branches, ref branchNames);
                 double grandTotal = 0;
                 sb.Append("<center><div id='tblReport' style='background-color:White'>");
                 sb.Append("<table width='95%' class='reportTable' cellpadding='2' cellspacing='0'>");
@@ -625,15 +625,15 @@ public partial class Examinations_rptexamfeeduelist : System.Web.UI.Page
                 DataTable dtFeesStructure = ds.Tables[5];
                 DataTable dtPaidList = ds.Tables[7];
                 DataTable dtSubjectList = ds.Tables[6];
-                DataTable dtNoOfStudents = ds.Tables[8];
+                DataTable dtSemesters = ds.Tables[8];
                 DataTable dtRegularFee = ds.Tables[9];
 
 
                 int[] branches = null;
                 string[] branchNames = null;
 
-                General g1 = new General();
-                g1.GetBranches(dtBranches, ref branches, ref branchNames);
+                General objGeneral = new General();
+                objGeneral.GetBranches(dtBranches, ref branches, ref branchNames);
                 sbHtml.Append("<center><div id='tblReport' style='background-color:White;width:1000px;overflow-x:scroll'>");
                 sbHtml.Append("<table width='98%' cellpadding='2' cellspacing='0' class='cellBorder'>");
                 sbHtml.Append("<tr><td>" + General.ReportHead(HttpUtility.HtmlEncode(course) + " SUPPLY EXAM FEE DUE LIST") + "</td></tr>");
@@ -689,7 +689,7 @@ public partial class Examinations_rptexamfeeduelist : System.Web.UI.Page
                             {
                                 // The span covers all header columns: 4 fixed columns, plus 3 for
                                 // each semester, plus the 2 totals. For example, 2 semesters give 4+6+2 = 12.
-                                sbHtml.Append("<td class='headcellBorder' colspan='" + Convert.ToString((4 + (semesterCount * 3) + 2)) + "' align='left' >");
+                                sbHtml.Append("<td class='headcellBorder' colspan='" + (4 + (semesterCount * 3) + 2) + "' align='left' >");
                             }
                             else
                             {
