@@ -85,8 +85,8 @@ public partial class labawardlist : System.Web.UI.Page
             monthYear = dt.ToString("MMM") + " - " + dtMonth.Rows[0]["Year"].ToString();
         }
 
-        DataTable dt1 = objAdmin.GetExamRegisteredStudents(courseId, branchId, semesterId, subjectId,section);
-        if (dt1 != null && dt1.Rows.Count > 0)
+        DataTable dtStudents = objAdmin.GetExamRegisteredStudents(courseId, branchId, semesterId, subjectId,section);
+        if (dtStudents != null && dtStudents.Rows.Count > 0)
         {
             if (reportType == 1)
             {
@@ -110,13 +110,13 @@ public partial class labawardlist : System.Web.UI.Page
                 sb.Append("<tr><td colspan='2'><hr/></td></tr><tr><td style='width:50%'>First digit</td><td>Second digit</td></tr></table>");
                 sb.Append("</tr>");
                 int iIndex;
-                for (iIndex = 0; iIndex < 3 && iIndex < dt1.Rows.Count; iIndex++)
+                for (iIndex = 0; iIndex < 3 && iIndex < dtStudents.Rows.Count; iIndex++)
                 {
-                    sb.Append("<tr><td>" + Convert.ToString(iIndex + 1) + "</td><td>" + dt1.Rows[iIndex]["RollNo"].ToString() + "</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td></tr>");
+                    sb.Append("<tr><td>" + (iIndex + 1) + "</td><td>" + dtStudents.Rows[iIndex]["RollNo"].ToString() + "</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td></tr>");
                 }
-                for (int i = iIndex; i < dt1.Rows.Count; i++)
+                for (int i = iIndex; i < dtStudents.Rows.Count; i++)
                 {
-                    sb.Append("<tr><td>" + Convert.ToString(i + 1) + "</td><td>" + dt1.Rows[i]["RollNo"].ToString() + "</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td></tr>");
+                    sb.Append("<tr><td>" + (i + 1) + "</td><td>" + dtStudents.Rows[i]["RollNo"].ToString() + "</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td></tr>");
                 }
                 sb.Append("</table>");
                 sb.Append("<table width='85%' cellspacing='0' cellpadding='0' border='0' style='font-family:arial;font-size:12px'>");
@@ -142,16 +142,15 @@ public partial class labawardlist : System.Web.UI.Page
                 sb.Append("<tr><td>");
                 sb.Append("<table ='width:100%' cellspacing='0' cellpadding='0'>");
                 int iCount = 0; int iIndex = 0;
-                int recCount = dt1.Rows.Count;
+                int recCount = dtStudents.Rows.Count;
                 for (iIndex = 0; iIndex < recCount; )
                 {
                     sb.Append("<tr>");
-                    iCount = 0;
                     for (iCount = 0; iCount < 5; iCount++)
                     {
                         if (iIndex >= recCount)
                             break;
-                        sb.Append("<td style='width:15%'>" + dt1.Rows[iIndex]["RollNo"].ToString() + "</td><td style='width:5%'>&nbsp;</td>");
+                        sb.Append("<td style='width:15%'>" + dtStudents.Rows[iIndex]["RollNo"].ToString() + "</td><td style='width:5%'>&nbsp;</td>");
                         iIndex++;
                     }
                     sb.Append("</tr>");
