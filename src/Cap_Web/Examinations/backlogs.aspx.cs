@@ -183,7 +183,7 @@ public partial class Examinations_backlogs : System.Web.UI.Page
                         DataTable dtstu = ds.Tables[0], dtsup = ds.Tables[1];
                         if (dtsup.Rows.Count > 0)
                         {
-                            sbresult.Append("<tr><td align='left' class='cellBorder' colspan='" + Convert.ToString(4 + (arrSemId.Length * 2)) + "'><b>" + arrbranchname[i] + "(" + arrbatch[f] + ")</b></td></tr>");
+                            sbresult.Append("<tr><td align='left' class='cellBorder' colspan='" + (4 + (arrSemId.Length * 2)) + "'><b>" + arrbranchname[i] + "(" + arrbatch[f] + ")</b></td></tr>");
 
                             #region Students
                             int count = 1;
@@ -199,12 +199,12 @@ public partial class Examinations_backlogs : System.Web.UI.Page
                                     if (rows.Length > 0)
                                     {
                                         dataentered = true;
-                                        StringBuilder test = new StringBuilder();
+                                        StringBuilder sbSubjects = new StringBuilder();
                                         foreach (DataRow dritem in rows)
                                         {
-                                            test.Append(dritem["SubjectName"].ToString() + ", ");
+                                            sbSubjects.Append(dritem["SubjectName"].ToString() + ", ");
                                         }
-                                        subsbuilder.Append("<td class='cellBorder " + cls + "'>" + test.ToString().Trim().TrimEnd(',') + "</td>");
+                                        subsbuilder.Append("<td class='cellBorder " + cls + "'>" + sbSubjects.ToString().Trim().TrimEnd(',') + "</td>");
                                         subsbuilder.Append("<td align='center' class='cellBorder " + cls + "'>" + rows.Length + "</td>");
                                         backlogcount = backlogcount + rows.Length;//summing up subject count
                                     }
@@ -230,7 +230,7 @@ public partial class Examinations_backlogs : System.Web.UI.Page
                         }
                         else
                         {
-                            sbresult.Append("<tr><td align='left' class='cellBorder' colspan='" + Convert.ToString(4 + (arrSemId.Length * 2)) + "'><b>" + arrbranchname[i] + "(" + arrbatch[f] + "): No data found</b></td></tr>");
+                            sbresult.Append("<tr><td align='left' class='cellBorder' colspan='" + (4 + (arrSemId.Length * 2)) + "'><b>" + arrbranchname[i] + "(" + arrbatch[f] + "): No data found</b></td></tr>");
                         }
                     }
                     else
@@ -319,7 +319,7 @@ public partial class Examinations_backlogs : System.Web.UI.Page
                             DataTable dtstu = dsstud.Tables[0], dtsup = dsstud.Tables[1];
                             if (dtsup.Rows.Count > 0)
                             {
-                                sbresult.Append("<tr><td align='left' class='cellBorder' colspan='" + Convert.ToString(3 + (dtsem.Rows.Count * 2)) + "'><b>" + drb["branchname"].ToString() + "(" + batchs[bitx] + ")</b></td></tr>");
+                                sbresult.Append("<tr><td align='left' class='cellBorder' colspan='" + (3 + (dtsem.Rows.Count * 2)) + "'><b>" + drb["branchname"].ToString() + "(" + batchs[bitx] + ")</b></td></tr>");
 
                                 #region Students
                                 int count = 1;
@@ -333,12 +333,12 @@ public partial class Examinations_backlogs : System.Web.UI.Page
                                         if (stus.Length > 0)
                                         {
                                             dataentered = true;
-                                            StringBuilder test = new StringBuilder();
+                                            StringBuilder sbSubjects = new StringBuilder();
                                             foreach (DataRow stusub in stus)
                                             {
-                                                test.Append(stusub["SubjectName"].ToString() + ", ");
+                                                sbSubjects.Append(stusub["SubjectName"].ToString() + ", ");
                                             }
-                                            subsbuilder.Append("<td class='cellBorder'>" + test.ToString().Trim().TrimEnd(',') + "</td><td align='center' class='cellBorder'>" + stus.Length + "</td>");
+                                            subsbuilder.Append("<td class='cellBorder'>" + sbSubjects.ToString().Trim().TrimEnd(',') + "</td><td align='center' class='cellBorder'>" + stus.Length + "</td>");
                                         }
                                         else
                                         {
@@ -360,7 +360,7 @@ public partial class Examinations_backlogs : System.Web.UI.Page
                             }
                             else
                             {
-                                sbresult.Append("<tr><td align='left' class='cellBorder' colspan='" + Convert.ToString(3 + (dtsem.Rows.Count * 2)) + "'><b>" + drb["branchname"].ToString() + "(" + batchs[bitx] + "): No data found</b></td></tr>");
+                                sbresult.Append("<tr><td align='left' class='cellBorder' colspan='" + (3 + (dtsem.Rows.Count * 2)) + "'><b>" + drb["branchname"].ToString() + "(" + batchs[bitx] + "): No data found</b></td></tr>");
                             }
                         }
                         else
