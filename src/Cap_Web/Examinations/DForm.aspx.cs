@@ -463,7 +463,7 @@ public partial class Examinations_DForm : System.Web.UI.Page
                 // therefore counted as present here, even though they are left out of the per-set
                 // counts. For example, 40 rows with 3 false and 2 null show 3 absent and 37
                 // present, while the sets add up to 35.
-                sb.Append("<td>" + System.Convert.ToString(dt.Rows.Count - attendeesCount) + "</td>");
+                sb.Append("<td>" + (dt.Rows.Count - attendeesCount) + "</td>");
                 sb.Append("</tr>");
                 sb.Append("</table>");
                 sb.Append("</td></tr>");//statistics
