@@ -15,7 +15,7 @@ public partial class Examinations_rpttoppers : System.Web.UI.Page
         Utility.RegisterTypeForAjax(typeof(Examinations_rpttoppers));
         if (!IsPostBack)
         {
-            int year=DateTime.UtcNow.AddMinutes(330).Year;
+            int year=General.ConvertUTCTimeToIndianTime().Year;
             for (int i = 0; i < 6; i++)
             {
                 ddlbatch.Items.Add(new ListItem(year.ToString(), year.ToString()));
