@@ -207,7 +207,7 @@ public partial class betterment : System.Web.UI.Page
                         sb.Append("&nbsp;&nbsp;<input id='btnnext' class='buttonStyle' type='button' value='Next' onclick='OnNextClick(this)' />");
                     sb.Append("</td></tr></table>");
                      sb.Append("</div>");
-                     sb.Append("<input type='hidden' id='hdnNo' value='" + +iIndex + "'/>");
+                     sb.Append("<input type='hidden' id='hdnNo' value='" + iIndex + "'/>");
                 
             }
             
