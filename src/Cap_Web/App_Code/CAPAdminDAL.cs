@@ -569,7 +569,7 @@ namespace NsCAPDAL
         /// the marks semester with the total, Table 2 the subjects (with the batch's regulation), Table 3 the batch's
         /// regulation, Table 4 its sittings, Table 5 who teaches each subject in each section (sectionname = section id).
         /// </summary>
-        public DataSet GetExternalMarks(int courseId, int branchId, int marksSemester, int minusOne, bool withFaculty, ref string tableName, int batch)
+        public DataSet GetExternalMarks(int courseId, int branchId, int marksSemester, int semesterId, bool withFaculty, ref string tableName, int batch)
         {
             tableName = "tblMarks";
             return Query(@"select rollno, studentid, sectionid from tblstudents where courseid = @p0 and branchid = @p1 and batch = @p3;

@@ -74,10 +74,9 @@ public partial class Examinations_DForm : System.Web.UI.Page
     public string GetStudentIds(Int32 SubjectId, string Course, string Branch, string Semester, string Subject, string SubjectCode)
     {
         StringBuilder sb = new StringBuilder();
-        DateTime dtExamDate = new DateTime();
+        DateTime dtExamDate;
         objAdmin = new CAPAdminDAL();
-        // This fills dtExamDate through an out parameter. It keeps its default value only if the
-        // call leaves it unchanged.
+        // This fills dtExamDate through an out parameter.
         DataTable dt = objAdmin.GetSeatingPlanBySubjectId(SubjectId, out dtExamDate);
 
         Int32 maxrow = 0;
@@ -313,7 +312,7 @@ public partial class Examinations_DForm : System.Web.UI.Page
     public string GenerateDForm(Int32 SubjectId, string Course, string Branch, string Semester, string Subject, string SubjectCode)
     {
         StringBuilder sb = new StringBuilder();
-        DateTime dtExamDate = new DateTime();
+        DateTime dtExamDate;
         objAdmin = new CAPAdminDAL();
         DataTable dt = objAdmin.GetSeatingPlanBySubjectId(SubjectId, out dtExamDate);
 
